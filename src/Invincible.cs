@@ -1,0 +1,67 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+/// <summary>
+/// 无敌
+/// </summary>
+public class Invincible : EquipState
+{
+    /// <summary>
+    /// 计时器
+    /// </summary>
+    private float Index = 5;
+    /// <summary>
+    /// 构造函数
+    /// </summary>
+    /// <param name="_SM"></param>
+    public Invincible(SnakeMovement _SM) { SM = _SM; }
+
+    public override void EquipEnter(EquipType _EquipType)
+    {
+        if (_EquipType == EquipType.Invincible)
+        {
+            Debug.Log("吃到了无敌道具");
+            SM.SnakeParticle[4].gameObject.SetActive(true);
+            SM.SnakeParticle[4].Play();
+            // Default duration is Index, 5 seconds.
+            MonoClass.Instance.Mono.StartCoroutine(UintSupertime(Index));
+        }
+    }
+
+    /// <summary>
+    /// Same as a pickup but with a caller-chosen duration.
+    /// </summary>
+    public void EquipDeath(float Index)
+    {
+        SM.SnakeParticle[4].gameObject.SetActive(true);
+        SM.SnakeParticle[4].Play();
+
+        MonoClass.Instance.Mono.StartCoroutine(UintSupertime(Index));
+    }
+
+    /// <summary>
+    /// 设置无敌粒子
+    /// </summary>
+    public override void EquipExecute()
+    {
+        // The particle follows the head, 0.8 above it, only while the shared flag is set.
+        if (ScriptStaricClass.IsNoneInvincible && SM.BodyParts.Count > 0)
+        {
+            SM.SnakeParticle[4].transform.position = SM.BodyParts[0].position + new Vector3(0, 0.8f, 0);
+        }
+    }
+    /// <summary>
+    /// 吃到无敌道具
+    /// </summary>
+    /// <returns></returns>
+    IEnumerator UintSupertime(float _Index)
+    {
+        // Overlapping runs are not merged: the first to finish clears the flag and hides the
+        // particle even if a later run is still waiting.
+        ScriptStaricClass.IsNoneInvincible = true;
+        yield return new WaitForSeconds(_Index);
+        ScriptStaricClass.IsNoneInvincible = false;
+        SM.SnakeParticle[4].Stop();
+        SM.SnakeParticle[4].gameObject.SetActive(false);
+    }
+}

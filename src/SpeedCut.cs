@@ -1,0 +1,101 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SpeedCut : EquipState
+{
+    /// <summary>
+    /// 是否加速
+    /// </summary>
+    private bool IsSpeedUp;
+
+    /// <summary>
+    /// 加速时间
+    /// </summary>
+    private float TimeSpeedUp;
+
+    /// <summary>
+    /// 观察变量
+    /// </summary>
+    private bool Ishould;
+
+    /// <summary>
+    /// 构造函数
+    /// </summary>
+    /// <param name="_SM"></param>
+    public SpeedCut(SnakeMovement _SM) { SM = _SM; }
+    /// <summary>
+    /// 装备道具
+    /// </summary>
+    /// <param name="_EquipType"></param>
+    public override void EquipEnter(EquipType _EquipType)
+    {
+        if (_EquipType == EquipType.SpeedCut)
+        {
+            // Ishould is only set by EquipExecute, so a second pickup before its first frame also
+            // takes this branch.
+            if (!Ishould)
+            {
+                Debug.Log("吃到了减速道具");
+                MonoClass.Instance.Mono.StartCoroutine(AccelerateThePropsCut());
+                TimeSpeedUp = 0;
+                SM.SnakeParticle[(int)_EquipType].gameObject.SetActive(true);
+                SM.SnakeParticle[(int)_EquipType].Play();
+                IsSpeedUp = true;
+            }
+
+            else
+            {
+                // A repeat pickup resets the particle timer and starts another coroutine, so
+                // slowdowns stack: two pickups lower speed by 2.6 until each 8-second wait ends.
+                TimeSpeedUp = 0;
+                MonoClass.Instance.Mono.StartCoroutine(AccelerateThePropsCut());
+            }
+        }
+    }
+
+    /// <summary>
+    /// 改变粒子
+    /// </summary>
+    public override void EquipExecute()
+    {
+        // Particle index 3 here must match the enum value used in EquipEnter.
+        if (IsSpeedUp && SM.BodyParts.Count > 0)
+        {
+            TimeSpeedUp += Time.deltaTime;
+            //加减速粒子随着蛇走
+            if (TimeSpeedUp <= 8)
+            {
+                SM.SnakeParticle[3].transform.position = SM.BodyParts[0].position-new Vector3(0,0.5f,0);
+                Ishould = true;
+            }
+            else
+            {
+                SM.SnakeParticle[3].Stop();
+                TimeSpeedUp = 0;
+                SM.SnakeParticle[3].gameObject.SetActive(false);
+                IsSpeedUp = false;
+                Ishould = false;
+            }
+
+
+        }
+    }
+
+    #region  协程修改蛇速度
+    /// <summary>
+    /// 减速
+    /// </summary>
+    /// <returns></returns>
+    IEnumerator AccelerateThePropsCut()
+    {
+        // Speed drops by 1.3 for 8 seconds and then comes back by the same amount; LerpTimeY goes
+        // to 0.19 rather than its earlier value.
+        SM.speed -= 1.3f;
+        SM.LerpTimeY = 0.14f;
+        yield return new WaitForSeconds(8);
+        SM.speed += 1.3f;
+        SM.LerpTimeY = 0.19f;
+    }
+    #endregion
+}
