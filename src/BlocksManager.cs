@@ -6,6 +6,7 @@ public class BlocksManager : Reference {
 	public SnakeMovement SM;
 	[Header("Block Prefab")]
 	public GameObject BlockPrefab = null,BoxPrefab=null,prop=null,AdveBrick=null;     //BoxPrefab,盒子预制体；prop道具块預制体
+	public GameObject FoodPrefab;    //食物预制体
 	[Header("Time to spawn Management")]
 	private  float maxSpawnTime = 0.8f;
 	private float thisTime=0.0f,randomTime=0.0f;    //thisTime用于减少方块出现是重叠的概率；fetchMinSpawnTime random Value for fetching the Spawning Range
@@ -160,6 +161,8 @@ public class BlocksManager : Reference {
 		if ((int)Random.Range (0, MaxWork) < netWork) { 
 				Instantiate (prop, SSBlcokPosition, Quaternion.identity , this.transform); 
 			} 
+		//生成食物, 与方块不同列
+		Instantiate (FoodPrefab, new Vector3 (2 * ((RandomColIndex1 + Random.Range (1, 5) + 2) % 5 - 2) * ScrW, yPositionOffset, 0), Quaternion.identity , this.transform);
 		//生成广告砖块
 		if ((int)(Time.time - ScriptStaricClass.GameTime) % 240 ==0) {
 			if (BlarkTime ==0) {

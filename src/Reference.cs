@@ -142,7 +142,7 @@ public abstract class Reference : BaseClass
     }
     #endregion
     #region 超过指定长度省略
-    public string NameLength(string _Text,int Index)
+    public static string NameLength(string _Text,int Index)
     {
         if (_Text.Length > Index)
         {

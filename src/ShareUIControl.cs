@@ -43,7 +43,7 @@ public class ShareUIControl : Reference
     {
 
         ShareContent Content = new ShareContent();
-        if (ScriptStaricClass.SceneType == SceneType.SnakeScene)
+        if (ScriptStaricClass.SceneType == SceneTypes.Sample)
             Content.SetText(SnakeText + SnakeTitleUrl);
         else
             Content.SetText(SnakeRuleText() + SnakeTitleUrl);
@@ -57,7 +57,7 @@ public class ShareUIControl : Reference
     public void Wechat()
     {
         ShareContent Content = new ShareContent();
-        if (ScriptStaricClass.SceneType == SceneType.SnakeScene)
+        if (ScriptStaricClass.SceneType == SceneTypes.Sample)
             Content.SetTitle(SnakeText);
         else
             Content.SetTitle(SnakeRuleText());
@@ -73,7 +73,7 @@ public class ShareUIControl : Reference
     public void WrChatMoments()
     {
         ShareContent Content = new ShareContent();
-        if (ScriptStaricClass.SceneType == SceneType.SnakeScene)
+        if (ScriptStaricClass.SceneType == SceneTypes.Sample)
             Content.SetTitle(SnakeText);
         else
             Content.SetTitle(SnakeRuleText());
@@ -91,7 +91,7 @@ public class ShareUIControl : Reference
         ShareContent Content = new ShareContent();
         Content.SetText(SnakeRwsultText);
         Content.SetImageUrl(ImageUrl);
-        if (ScriptStaricClass.SceneType == SceneType.SnakeScene)
+        if (ScriptStaricClass.SceneType == SceneTypes.Sample)
             Content.SetTitle(SnakeText);
         else
             Content.SetTitle(SnakeRuleText());
@@ -107,7 +107,7 @@ public class ShareUIControl : Reference
         ShareContent Content = new ShareContent();
         Content.SetText(SnakeRwsultText);
         Content.SetImageUrl(ImageUrl);
-        if (ScriptStaricClass.SceneType == SceneType.SnakeScene)
+        if (ScriptStaricClass.SceneType == SceneTypes.Sample)
             Content.SetTitle(SnakeText);
         else
             Content.SetTitle(SnakeRuleText());
