@@ -45,7 +45,8 @@ public static class GameScenes
 
     static void Game(bool timing)
     {
-        // Orthographic size 5 on 1080x1920: five columns 1.125 wide (BlocksManager's 2 * 0.5625), half width 2.8125.
+        // Orthographic size 5 on 1080x1920: five columns 1.125 wide (BlocksManager's 2 * 0.5625), half width 2.8125;
+        // the camera sits 3 above the head (SnakeMovement keeps that offset), side walls just outside the columns.
         var camera = Build.Obj("MainCamera", null, "MainCamera");
         camera.AddComponent<Camera>().orthographicSize = 5;
         camera.transform.position = new Vector3(0, 3, -10);

@@ -96,7 +96,7 @@ public class NetWorkTime : Reference
             m += 12;
             y--;
         }
-        return (d + 2 * m + 3 * (m + 1) / 5 + y + y / 4 - y / 100 + y / 400 + 1) % 7;
+        return (d + 2 * m + 3 * (m + 1) / 5 + y + y / 4 - y / 100 + y / 400) % 7;
 
     }
 

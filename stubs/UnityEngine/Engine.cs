@@ -82,6 +82,19 @@ namespace UnityEngine
 
         public static void Run(float seconds) { for (int n = (int)Math.Ceiling(seconds * 60 - 1e-4); n > 0 && !Quit; n--) Step(); }
 
+        static void StartNew()
+        {
+            for (int i = 0; i < behaviours.Count; i++)
+            {
+                var b = behaviours[i];
+                if (b.awoken && !b.started && !b.destroyed && b.isActiveAndEnabled)
+                {
+                    b.started = true;
+                    if (Send(b, "Start") is IEnumerator e) StartRoutine(b, e, "Start");
+                }
+            }
+        }
+
         public static void Step()
         {
             frame++; now += dt; inFrame = true;
@@ -98,15 +111,7 @@ namespace UnityEngine
                 foreach (var a in run) Invoke(a);
                 foreach (var a in due) Invoke(a.a);
                 if (deferDepth == 0) Flush();
-                for (int i = 0; i < behaviours.Count; i++)
-                {
-                    var b = behaviours[i];
-                    if (b.awoken && !b.started && !b.destroyed && b.isActiveAndEnabled)
-                    {
-                        b.started = true;
-                        if (Send(b, "Start") is IEnumerator e) StartRoutine(b, e, "Start");
-                    }
-                }
+                StartNew();
                 Each(behaviours.Count, "Update");
                 for (int i = 0; i < routines.Count; i++)
                 {
@@ -115,6 +120,7 @@ namespace UnityEngine
                     if (!OwnerOk(c)) c.Stop();
                     else if (c.eofFrame < 0 && frame > c.frame && Ready(c.wait, c)) Advance(c);
                 }
+                StartNew(); // as in Unity, a script gets Start before its first physics message
                 Physics2D.Step();
                 Each(behaviours.Count, "LateUpdate");
                 inEof = true;

@@ -1,0 +1,57 @@
+// Test support: one test at a time (env vars are process-wide); each test gets a fresh GAME_DATA, captured output and,
+// on request, the server stand-in on a free loopback port.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "snake-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly StringWriter Output = new StringWriter();
+    GameServer.Server server;
+
+    protected GameTest()
+    {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Directory.CreateDirectory(DataDir);
+        Environment.SetEnvironmentVariable("GAME_DATA", DataDir);
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        Engine.Out = Output;
+        Engine.Reset();
+    }
+
+    protected void Boot() => Host.Boot();
+
+    protected string Run(params string[] commands)
+    {
+        int start = Output.GetStringBuilder().Length;
+        foreach (var c in commands) Host.Execute(c);
+        return Output.ToString().Substring(start);
+    }
+
+    protected void WithServer()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        server = new GameServer.Server(port);
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+    }
+
+    public void Dispose()
+    {
+        server?.Dispose();
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        Engine.Reset();
+        Engine.Out = null;
+        try { Directory.Delete(DataDir, true); } catch (IOException) { }
+    }
+}
