@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -13,7 +12,6 @@ public static class Host
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.Reset();
-        ResetStatics();
         Engine.RegisterScene("TheLaunchPage", MenuScenes.LaunchPage);
         Engine.RegisterScene("SampleScene", MenuScenes.Sample);
         Engine.RegisterScene("ClassMain", GameScenes.ClassMain);
@@ -25,25 +23,6 @@ public static class Host
         SceneManager.LoadScene("TheLaunchPage");
         Engine.Step();
     }
-
-    // A new process starts with the game's static fields at their initial values; tests boot many times in one process.
-    static Dictionary<FieldInfo, object> initial;
-    static void ResetStatics()
-    {
-        bool first = initial == null;
-        if (first)
-        {
-            initial = new Dictionary<FieldInfo, object>();
-            foreach (var t in typeof(Reference).Assembly.GetTypes())
-                if (!t.ContainsGenericParameters)
-                    foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsInitOnly && !f.IsLiteral) initial[f] = Copy(f.GetValue(null));
-        }
-        else foreach (var kv in initial) kv.Key.SetValue(null, Copy(kv.Value));
-    }
-
-    static object Copy(object v) => v is Array a ? a.Clone()
-        : v is System.Collections.IList && v.GetType().IsGenericType ? Activator.CreateInstance(v.GetType(), v) : v;
 
     public static bool Execute(string line)
     {

@@ -79,6 +79,7 @@ public class SankingButton : Reference
     IEnumerator SendRequestGet()
     {
         UnityWebRequest unityWeb = UnityWebRequest.Get("https://api.example/v1/score/rank");
+        unityWeb.SetRequestHeader("AccessToken", PlayerPrefs.GetString("Token"));
         yield return unityWeb.SendWebRequest();
         if (unityWeb.isHttpError || unityWeb.isNetworkError)
         {

@@ -1,10 +1,13 @@
 // Test support: one test at a time (env vars are process-wide); each test gets a fresh GAME_DATA, captured output and,
 // on request, the server stand-in on a free loopback port.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +19,19 @@ public abstract class GameTest : IDisposable
     protected readonly StringWriter Output = new StringWriter();
     GameServer.Server server;
 
+    // A new process starts with the game's static fields at their initial values; the tests run many games in one
+    // process, so each test puts them back to the values seen before any game code ran.
+    static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
+    static GameTest()
+    {
+        foreach (var t in typeof(Reference).Assembly.GetTypes())
+            if (!t.ContainsGenericParameters)
+                foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly && !f.IsLiteral) initial[f] = Copy(f.GetValue(null));
+    }
+    static object Copy(object v) => v is Array a ? a.Clone()
+        : v is IList && v.GetType().IsGenericType ? Activator.CreateInstance(v.GetType(), v) : v;
+
     protected GameTest()
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -24,6 +40,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_SERVER", null);
         Engine.Out = Output;
         Engine.Reset();
+        foreach (var kv in initial) kv.Key.SetValue(null, Copy(kv.Value));
     }
 
     protected void Boot() => Host.Boot();

@@ -1,0 +1,304 @@
+// The game jobs (JOBS.md 6-14), each played from the running Player: menu, mode button, the game scene and GameOver.
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class GameJobsTests : GameTest
+{
+    static SnakeMovement Sm => GameObject.FindWithTag("SnakeManager").GetComponent<SnakeMovement>();
+    static Vector3 Head => Sm.BodyParts[0].position;
+    static BlocksManager Bm => GameObject.Find("BlocksManager").GetComponent<BlocksManager>();
+    static string Scenes => string.Join(",", Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name));
+
+    // A returning player (name set, guide seen unless asked) starts a game from the menu.
+    void Play(string button = "ClassicModlBtn", bool guide = false, string wait = "wait 1")
+    {
+        PlayerPrefs.SetString("Name", "Bob");
+        if (!guide) PlayerPrefs.SetString("GameGuide", "True");
+        Boot();
+        Run("wait 2", "click " + button, wait);
+    }
+
+    // Clears the random board and puts one piece of the scene's own prefab dy above the head; its Start runs in one frame.
+    static T Put<T>(GameObject prefab, float dy) where T : Component
+    {
+        foreach (var parent in new[] { Bm.transform, Bm.BlockSetPr })
+            foreach (Transform t in parent.Cast<Transform>().ToList()) Object.Destroy(t.gameObject);
+        Engine.Step();
+        var go = Object.Instantiate(prefab, Head + new Vector3(0, dy, 0), Quaternion.identity, Bm.transform);
+        Engine.Step();
+        return go.GetComponent<T>();
+    }
+
+    static AutoDestroy Block(int life, float dy = 1.5f)
+    {
+        var b = Put<AutoDestroy>(Bm.BlockPrefab, dy);
+        b.life = life;
+        b.UpdateText();
+        return b;
+    }
+
+    string Medal(MedalType t) => System.Xml.Linq.XDocument.Load(Path.Combine(DataDir, "Medal.xml")).Root.Elements("MedalID")
+        .First(e => (string)e.Attribute("ID") == ((int)t).ToString()).Element("Earned").Value;
+
+    static int Gold => PlayerPrefs.GetInt("Gold");
+
+    // Eats one food in front of the head; returns its amount.
+    static int Eat()
+    {
+        var food = Put<FoodBehavior>(Bm.FoodPrefab, 1);
+        int n = food.foodAmount;
+        Assert.InRange(n, 1, 6);
+        Engine.Run(0.5f);
+        Assert.True(food == null);
+        return n;
+    }
+
+    static string Line(string output, string name) => output.Split('\n').Select(l => l.TrimEnd('\r')).LastOrDefault(l => l.StartsWith(name + ": "));
+
+    [Fact]
+    public void Job6_ModeButtonShowsTheLoadingBarAndOpensTheGame()
+    {
+        PlayerPrefs.SetString("Name", "Bob");
+        Boot();
+        Assert.DoesNotContain("Progress:", Run("wait 2", "show"));
+        var shown = Run("click ClassicModlBtn", "wait 0.15", "show");
+        Assert.Contains("scenes: SampleScene", shown);
+        Assert.Contains("Progress:", shown);
+        shown = Run("wait 1", "show");
+        Assert.Contains("scenes: ClassMain", shown);
+        Assert.Contains("snake: 5 parts", shown);
+        Assert.Equal("ClassMain", PlayerPrefs.GetString("Scene"));
+    }
+
+    [Fact]
+    public void Job7_FirstGameShowsTheGuideAndWaitsUntilItEnds()
+    {
+        Play(guide: true);
+        var shown = Run("wait 0.5", "show");
+        Assert.Contains("BGMoveHintText:", shown);
+        Assert.Contains("[OneBtn]", shown);
+        Assert.Equal(GameType.Guide, ScriptStaricClass.SnakeGameType);
+        float y = Head.y;
+        Run("wait 2");
+        Assert.Equal(y, Head.y);
+        Assert.Contains("[TwoBtn]", Run("click OneBtn", "show"));
+        shown = Run("click TwoBtn", "wait 1", "show");
+        Assert.DoesNotContain("BGMoveHintText:", shown);
+        Assert.Equal(GameType.Play, ScriptStaricClass.SnakeGameType);
+        Assert.True(Head.y > y + 1);
+        Assert.Equal("True", PlayerPrefs.GetString("GameGuide"));
+    }
+
+    [Fact]
+    public void Job8_ClassicSnakeSteersEatsBreaksBlocksAndDies()
+    {
+        Play();
+        float y = Head.y;
+        Run("touch 900", "wait 0.5", "release");
+        Assert.True(Head.y > y + 1 && Head.x > 1, "head at " + Head);
+        int n = Eat();
+        var shown = Run("show");
+        Assert.Equal(n, ScriptStaricClass.SCORE);
+        Assert.Contains("snake: " + (5 + n) + " parts", shown);
+        Assert.Contains("MenuScoreText: 分数:" + n, shown);
+        Block(20);
+        shown = Run("wait 0.4", "show");
+        int parts = int.Parse(Line(shown, "PartsAmountTextMesh").Split(' ')[1]);
+        Assert.InRange(parts, 1, 4 + n);
+        Assert.Equal("SimpleBoxLife: " + (20 - (5 + n - parts)), Line(shown, "SimpleBoxLife"));
+        shown = Run("wait 3", "show");
+        Assert.Contains("scenes: ClassMain, GameOver", shown);
+        Assert.Contains("snake: 0 parts", shown);
+        Assert.Equal("SimpleBoxLife: " + (15 - n), Line(shown, "SimpleBoxLife"));
+        ScriptStaricClass.SCORE = 500 * 2;
+        Engine.Step();
+        Assert.Equal("1", Medal(MedalType.KnightOfValor));
+    }
+
+    [Fact]
+    public void Job9_PropsGiveTheirEffectWithTheirCaption()
+    {
+        Play();
+        var equip = GameObject.FindWithTag("EquipController").GetComponent<EquipController>();
+        equip.EquiptiggerColack(EquipType.SpeedUp);
+        Assert.Contains("_EquipText: 加速", Run("show"));
+        Assert.Equal(5, Sm.speed);
+        equip.EquiptiggerColack(EquipType.Invincible);
+        Assert.Contains("_EquipText: 无敌", Run("show"));
+        Assert.True(ScriptStaricClass.IsNoneInvincible);
+        Assert.DoesNotContain("_EquipText", Run("wait 5.2", "show"));
+        Assert.False(ScriptStaricClass.IsNoneInvincible);
+        Assert.Equal(5, Sm.speed);
+        ScriptStaricClass.IsNoneInvincible = true; // whole until the boost's 8 s are over
+        Run("wait 3");
+        Assert.Equal(4, Sm.speed);
+        // A real pickup: the head breaks a prop block; its (random) type names the caption.
+        var prop = Put<PropController>(Bm.prop, 1.2f);
+        prop.life = 1;
+        int type = (int)typeof(PropController).GetField("PropTypeIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(prop);
+        var shown = Run("wait 0.4", "show");
+        Assert.True(prop == null);
+        Assert.Contains("_EquipText: " + new[] { "吸铁石", "爆破", "加速" }[type], shown);
+    }
+
+    [Fact]
+    public void Job10_PropBarButtonUsesAPropSavesTheCountAndTenGiveTheMedal()
+    {
+        PlayerPrefs.SetString("ItemCnt", "0@12@0@0@0@");
+        Play();
+        ScriptStaricClass.IsNoneInvincible = true; // no random block ends the game meanwhile
+        var shown = Run("show");
+        Assert.Contains("[BtnProp(Clone)]", shown);
+        Assert.Contains("_ItemCnt: 12", shown);
+        var block = Block(30, 3); // where the blast starts (the camera's spot)
+        shown = Run("click BtnProp(Clone)", "show");
+        Assert.NotNull(GameObject.Find("mBoom(Clone)"));
+        Assert.Contains("_EquipText: 爆破", shown);
+        Assert.Contains("_ItemCnt: 11", shown);
+        Assert.Equal("0@11@0@0@0@", PlayerPrefs.GetString("ItemCnt"));
+        Run("wait 0.5");
+        Assert.True(block == null);
+        for (int i = 0; i < 8; i++) Run("click BtnProp(Clone)");
+        Assert.Null(GameObject.FindWithTag("Medal"));
+        Run("click BtnProp(Clone)");
+        Assert.Equal("0@2@0@0@0@", PlayerPrefs.GetString("ItemCnt"));
+        Assert.Equal("1", Medal(MedalType.YouGotTheXMedal));
+        Assert.NotNull(GameObject.FindWithTag("Medal"));
+    }
+
+    [Fact]
+    public void Job11_TimingClockCountsDownFrom120ThenGameOver()
+    {
+        Play("TimingModlBtn", wait: "wait 0.5");
+        ScriptStaricClass.IsNoneInvincible = true;
+        var shown = Run("show");
+        Assert.Contains("scenes: TimingMain", shown);
+        Assert.Equal("TimeText: 120 s", Line(shown, "TimeText"));
+        float t0 = Time.time;
+        Assert.Equal("TimeText: 117 s", Line(Run("wait 3", "show"), "TimeText"));
+        for (int s = 0; s < 300 && !Scenes.Contains("GameOver"); s++)
+        {
+            ScriptStaricClass.IsNoneInvincible = true; // keep the snake alive through the random board
+            Run("wait 1");
+        }
+        Assert.InRange(Time.time - t0, 119, 300);
+        shown = Run("show");
+        Assert.Contains("scenes: TimingMain, GameOver", shown);
+        Assert.Equal("TimeText: 0 s", Line(shown, "TimeText"));
+    }
+
+    [Fact]
+    public void Job12_LeavingPausesComingBackCountsDownThenPlayResumes()
+    {
+        Play();
+        Assert.Contains("music: stopped", Run("focus false", "show"));
+        var shown = Run("focus true", "show");
+        Assert.Equal("_Count: 5", Line(shown, "_Count"));
+        Assert.Equal(GameType.Pause, ScriptStaricClass.SnakeGameType);
+        float y = Head.y;
+        for (int k = 4; k >= 1; k--) Assert.Equal("_Count: " + k, Line(Run("wait 1", "show"), "_Count"));
+        Assert.Equal(y, Head.y);
+        shown = Run("wait 1", "show");
+        Assert.Null(Line(shown, "_Count"));
+        Assert.Contains("music: playing", shown);
+        Assert.Equal(GameType.Play, ScriptStaricClass.SnakeGameType);
+        Run("wait 0.5");
+        Assert.True(Head.y > y + 1);
+    }
+
+    AdvertisingBrick Brick()
+    {
+        var b = Put<AdvertisingBrick>(Bm.AdveBrick, 1.5f);
+        b.Life = 1;
+        b.UpdateText();
+        return b;
+    }
+
+    [Fact]
+    public void Job13_AdBrickGivesScoreCoinsAndInvincibilityOnlineNoticeOffline()
+    {
+        Play();
+        Brick();
+        var shown = Run("wait 0.4", "show");
+        Assert.Contains("Notice: 请检查你的网络连接", shown);
+        Assert.Equal(0, ScriptStaricClass.SCORE);
+        Assert.Equal(GameType.Play, ScriptStaricClass.SnakeGameType);
+        Run("wait 0.5");
+        WithServer(); // the network is back for the next brick
+        Brick();
+        Run("wait 0.4");
+        Assert.Equal(GameType.Brick, ScriptStaricClass.SnakeGameType);
+        shown = Run("wait 2.5", "show");
+        Assert.Contains("Notice: +50分200金币", shown);
+        Assert.Equal(50, ScriptStaricClass.SCORE);
+        Assert.Equal(200, Gold);
+        Assert.True(ScriptStaricClass.IsNoneInvincible);
+        Assert.Equal(GameType.Play, ScriptStaricClass.SnakeGameType);
+        Assert.Contains("music: playing", shown);
+    }
+
+    // Dies on a block; returns GameOver's first screen.
+    string Die(int life)
+    {
+        Block(life);
+        for (int i = 0; i < 40 && !Scenes.Contains("GameOver"); i++) Run("wait 0.25");
+        return Run("wait 3.2", "show");
+    }
+
+    [Fact]
+    public void Job14_ReviveByAdThenCloseAndDoubleTheCoins()
+    {
+        Play();
+        var shown = Die(5);
+        Assert.Contains("scenes: ClassMain, GameOver", shown);
+        Assert.Contains("[WatchVideoCometolife]", shown);
+        shown = Run("click WatchVideoCometolife", "wait 3", "show");
+        Assert.Contains("scenes: ClassMain\n", shown);
+        Assert.True(ScriptStaricClass.IsNoneInvincible);
+        Run("wait 2");
+        Assert.Equal(20, Sm.BodyParts.Count);
+        Assert.Equal(GameType.Play, ScriptStaricClass.SnakeGameType);
+        float y = Head.y;
+        Run("wait 0.5");
+        Assert.True(Head.y > y + 1);
+        Assert.Equal(3, Gold);
+        ScriptStaricClass.IsNoneInvincible = false;
+        int n = Eat();
+        Assert.Contains("[ClosetheResurrection]", Die(30));
+        shown = Run("click ClosetheResurrection", "wait 1.6", "show");
+        Assert.Contains("NowText: " + n, shown);
+        Assert.Contains("MaxScore: 最高记录" + n + "分", shown);
+        Assert.Contains("Money: +" + (n / 2 + 10), shown);
+        Assert.Equal(1f, GameObject.Find("NewScoreImage").GetComponent<UnityEngine.UI.Image>().color.a);
+        Assert.Equal(n, PlayerPrefs.GetInt("ClassMainScore"));
+        Assert.Contains("scenes: SampleScene", Run("click WatchVideoRective", "wait 3", "show"));
+        Assert.Equal(3 + (n / 2 + 10) * 2, Gold);
+    }
+
+    [Fact]
+    public void Job14_CloseShowsTheResultCollectAddsTheCoinsAndTheScoreIsSent()
+    {
+        WithServer();
+        PlayerPrefs.SetString("Token", "tok");
+        PlayerPrefs.SetInt("ClassMainScore", 77);
+        PlayerPrefs.SetInt("Gold", 100);
+        Play();
+        int n = Eat();
+        Assert.Contains("[ClosetheResurrection]", Die(30));
+        var shown = Run("click ClosetheResurrection", "wait 1.6", "show");
+        Assert.Contains("NowText: " + n, shown);
+        Assert.Contains("MaxScore: 最高记录77分", shown);
+        Assert.Contains("Money: +" + (n / 2 + 10), shown);
+        Assert.Contains("scenes: SampleScene", Run("click GetGoldConins", "wait 1", "show"));
+        Run("wait 1.5");
+        Assert.Equal(100 + n / 2 + 10, Gold);
+        using var http = new HttpClient();
+        var best = http.GetStringAsync(System.Environment.GetEnvironmentVariable("GAME_SERVER") + "/v1/score").Result;
+        Assert.Contains("\"NormalModeScore\":77", best);
+    }
+}
