@@ -45,8 +45,6 @@ public class GameJobsTests : GameTest
     string Medal(MedalType t) => System.Xml.Linq.XDocument.Load(Path.Combine(DataDir, "Medal.xml")).Root.Elements("MedalID")
         .First(e => (string)e.Attribute("ID") == ((int)t).ToString()).Element("Earned").Value;
 
-    static int Gold => PlayerPrefs.GetInt("Gold");
-
     // Eats one food in front of the head; returns its amount.
     static int Eat()
     {

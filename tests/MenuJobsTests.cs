@@ -13,7 +13,6 @@ using Xunit;
 public class MenuJobsTests : GameTest
 {
     static readonly HttpClient Http = new HttpClient();
-    static int Gold => PlayerPrefs.GetInt("Gold");
 
     // A first run: the name panel, then Bob.
     string Menu() { Boot(); return Run("wait 2", "type fristNameOK Bob", "click firstOk", "wait 2"); }

@@ -43,6 +43,8 @@ public abstract class GameTest : IDisposable
         foreach (var kv in initial) kv.Key.SetValue(null, Copy(kv.Value));
     }
 
+    protected static int Gold => PlayerPrefs.GetInt("Gold");
+
     protected void Boot() => Host.Boot();
 
     protected string Run(params string[] commands)

@@ -38,13 +38,10 @@ namespace ByteDance.Union
         void OnCancel();
     }
 
-    // What Java would call back on a dislike dialog; AdDislike hands it to the ad object.
+    // What Java would call back on a dislike dialog; AdDislike hands it to the ad object (no Java here, so no calls).
     public sealed class DislikeInteractionCallback
     {
-        readonly IDislikeInteractionListener listener;
-        public DislikeInteractionCallback(IDislikeInteractionListener listener) => this.listener = listener;
-        public void onSelected(int position, string value) => Engine.Invoke(() => listener.OnSelected(position, value));
-        public void onCancel() => Engine.Invoke(listener.OnCancel);
+        public DislikeInteractionCallback(IDislikeInteractionListener listener) { }
     }
 
     public static class SDK
@@ -54,22 +51,21 @@ namespace ByteDance.Union
 
     public sealed class AdSlot
     {
-        internal string CodeId, RewardName, UserID, MediaExtra;
-        internal int RewardAmount, Width, Height;
-        internal bool SupportDeepLink;
-        internal AdOrientation Orientation;
+        // Only what the stand-in prints; the other settings are taken and dropped.
+        internal string CodeId, RewardName;
+        internal int RewardAmount;
 
         public sealed class Builder
         {
             readonly AdSlot s = new AdSlot();
             public Builder SetCodeId(string v) { s.CodeId = v; return this; }
-            public Builder SetSupportDeepLink(bool v) { s.SupportDeepLink = v; return this; }
-            public Builder SetImageAcceptedSize(int w, int h) { s.Width = w; s.Height = h; return this; }
+            public Builder SetSupportDeepLink(bool v) => this;
+            public Builder SetImageAcceptedSize(int w, int h) => this;
             public Builder SetRewardName(string v) { s.RewardName = v; return this; }
             public Builder SetRewardAmount(int v) { s.RewardAmount = v; return this; }
-            public Builder SetUserID(string v) { s.UserID = v; return this; }
-            public Builder SetMediaExtra(string v) { s.MediaExtra = v; return this; }
-            public Builder SetOrientation(AdOrientation v) { s.Orientation = v; return this; }
+            public Builder SetUserID(string v) => this;
+            public Builder SetMediaExtra(string v) => this;
+            public Builder SetOrientation(AdOrientation v) => this;
             public AdSlot Build() => s;
         }
     }
@@ -93,11 +89,10 @@ namespace ByteDance.Union
         const float PlaySeconds = 2f;
         readonly AdSlot slot;
         IRewardAdInteractionListener interaction;
-        IAppDownloadListener download;
         internal RewardVideoAd(AdSlot slot) => this.slot = slot;
 
         public void SetRewardAdInteractionListener(IRewardAdInteractionListener listener) => interaction = listener;
-        public void SetDownloadListener(IAppDownloadListener listener) => download = listener;
+        public void SetDownloadListener(IAppDownloadListener listener) { }
 
         public void ShowRewardVideoAd()
         {

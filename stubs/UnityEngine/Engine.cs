@@ -15,11 +15,6 @@ namespace UnityEngine
     {
         public static float time => (float)Engine.now;
         public static float deltaTime => Engine.dt;
-        public static float unscaledDeltaTime => Engine.dt;
-        public static float unscaledTime => (float)Engine.now;
-        public static float realtimeSinceStartup => (float)Engine.now;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static int frameCount => Engine.frame;
     }
 
     public static class Engine

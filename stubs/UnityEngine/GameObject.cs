@@ -6,8 +6,6 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> comps = new List<Component>();
@@ -47,8 +45,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(t)) return t == typeof(RectTransform) ? MakeRect() : tr;
             foreach (RequireComponent rq in t.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var r in new[] { rq.m_Type0, rq.m_Type1, rq.m_Type2 })
-                    if (r != null && GetComponent(r) == null) AddComponent(r);
+                if (GetComponent(rq.m_Type0) == null) AddComponent(rq.m_Type0);
             var c = (Component)Activator.CreateInstance(t, true);
             Attach(c);
             return c;
@@ -74,19 +71,18 @@ namespace UnityEngine
         public T GetComponent<T>() { foreach (var c in comps) if (c is T t && !c.destroyed) return t; return default; }
         public Component GetComponent(Type t) { foreach (var c in comps) if (t.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
         public T[] GetComponents<T>() { var r = new List<T>(); foreach (var c in comps) if (c is T t && !c.destroyed) r.Add(t); return r.ToArray(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { var r = GetComponentsInChildren<T>(includeInactive, true); return r.Count > 0 ? r[0] : default; }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive, false).ToArray();
-        List<T> GetComponentsInChildren<T>(bool inactive, bool first)
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            var r = new List<T>();
-            void Walk(GameObject g)
+            T found = default;
+            bool Walk(GameObject g)
             {
-                if (!inactive && !g.activeInHierarchy) return;
-                foreach (var c in g.comps) if (c is T t && !c.destroyed) { r.Add(t); if (first) return; }
-                foreach (var k in g.tr.kids.ToArray()) { Walk(k.go); if (first && r.Count > 0) return; }
+                if (!includeInactive && !g.activeInHierarchy) return false;
+                foreach (var c in g.comps) if (c is T t && !c.destroyed) { found = t; return true; }
+                foreach (var k in g.tr.kids.ToArray()) if (Walk(k.go)) return true;
+                return false;
             }
             Walk(this);
-            return r;
+            return found;
         }
         public T GetComponentInParent<T>(bool includeInactive = false)
         {
@@ -95,7 +91,7 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
             bool found = false;
             foreach (var c in comps.ToArray())
@@ -115,7 +111,7 @@ namespace UnityEngine
                 }
                 Engine.Call(mb, m, args);
             }
-            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         public static GameObject Find(string name)
@@ -132,7 +128,6 @@ namespace UnityEngine
         }
         public static GameObject FindWithTag(string tag) { foreach (var g in Engine.Live()) if (g.tag == tag) return g; return null; }
         public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) { var r = new List<GameObject>(); foreach (var g in Engine.Live()) if (g.tag == tag) r.Add(g); return r.ToArray(); }
     }
 
     public class Component : Object
@@ -147,9 +142,7 @@ namespace UnityEngine
         public Component GetComponent(Type t) => go.GetComponent(t);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component

@@ -14,7 +14,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> next = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-        static bool touch, was, pressed, released;
+        static bool touch;
         static Vector3 pos;
 
         // Host side: a key pressed now reads as GetKeyDown during the next frame only; one finger on the screen.
@@ -22,27 +22,20 @@ namespace UnityEngine
         public static void SetTouch(bool isDown, Vector3 screenPos) { touch = isDown; pos = screenPos; }
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && touch;
-        public static bool GetMouseButtonDown(int button) => button == 0 && pressed;
-        public static bool GetMouseButtonUp(int button) => button == 0 && released;
         public static Vector3 mousePosition => pos;
-        public static int touchCount => touch ? 1 : 0;
 
         internal static void BeginFrame()
         {
             lock (next) { down.UnionWith(next); next.Clear(); }
-            pressed = touch && !was; released = !touch && was; was = touch;
         }
-        internal static void EndFrame() { down.Clear(); pressed = released = false; }
-        internal static void Reset() { lock (next) next.Clear(); down.Clear(); touch = was = pressed = released = false; pos = Vector3.zero; }
+        internal static void EndFrame() => down.Clear();
+        internal static void Reset() { lock (next) next.Clear(); down.Clear(); touch = false; pos = Vector3.zero; }
     }
 
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public Color backgroundColor;
         public float aspect => (float)Screen.width / Screen.height;
 
         public static Camera main
@@ -59,11 +52,6 @@ namespace UnityEngine
         {
             var c = transform.position;
             return new Vector3(c.x + (p.x / Screen.width - 0.5f) * 2f * orthographicSize * aspect, c.y + (p.y / Screen.height - 0.5f) * 2f * orthographicSize, c.z + p.z);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            var c = transform.position;
-            return new Vector3(((w.x - c.x) / (2f * orthographicSize * aspect) + 0.5f) * Screen.width, ((w.y - c.y) / (2f * orthographicSize) + 0.5f) * Screen.height, w.z - c.z);
         }
     }
 }

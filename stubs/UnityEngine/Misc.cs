@@ -13,8 +13,6 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static string persistentDataPath
         {
             get
@@ -45,14 +43,9 @@ namespace UnityEngine
         static CultureInfo Inv => CultureInfo.InvariantCulture;
 
         public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i', out var v) ? int.Parse(v, Inv) : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f', out var v) ? float.Parse(v, Inv) : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Get(key, 's', out var v) ? v : defaultValue;
         public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(Inv));
-        public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", Inv));
         public static void SetString(string key, string value) => Set(key, 's', value ?? "");
-        public static bool HasKey(string key) { Load(false); return prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { Load(false); if (prefs.Remove(key)) Save(); }
-        public static void DeleteAll() { Load(false); prefs.Clear(); Save(); }
         public static void Save()
         {
             var sb = new StringBuilder();
@@ -99,11 +92,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Out.WriteLine(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Engine.Out.WriteLine("Warning: " + (message ?? "Null"));
         public static void LogError(object message) => Engine.Out.WriteLine("Error: " + (message ?? "Null"));
         public static void LogException(Exception exception) => Engine.Log(exception);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
     }
 
     public struct LayerMask
@@ -113,22 +103,16 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] ?? "" : "";
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 }

@@ -21,8 +21,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.routines) if (c.owner == this && c.root == routine && routine != null) c.Stop(); }
         public void StopCoroutine(string methodName) { foreach (var c in Engine.routines) if (c.owner == this && c.method == methodName) c.Stop(); }
-        public void StopCoroutine(Coroutine routine) { if ((object)routine != null && routine.owner == this) routine.Stop(); }
-        public void StopAllCoroutines() { foreach (var c in Engine.routines) if (c.owner == this) c.Stop(); }
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -57,15 +55,10 @@ namespace UnityEngine
         public virtual bool isDone => done;
         public virtual float progress => progressValue;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
         protected internal void Complete()
         {
-            if (done) return;
             done = true;
             progressValue = 1f;
-            var c = completed;
-            if (c != null) Engine.Invoke(() => c(this));
         }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
         string nm = "";
 
         public virtual string name { get => nm; set => nm = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
         public override bool Equals(object o) => o is Object x ? this == x : o == null && destroyed;
         public override int GetHashCode() => id;

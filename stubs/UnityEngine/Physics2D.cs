@@ -12,8 +12,6 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public RigidbodyConstraints2D constraints;
-        public float gravityScale = 1f;
-        public bool isKinematic;
     }
 
     public class Collider2D : Behaviour
@@ -27,20 +25,16 @@ namespace UnityEngine
 
     public struct ContactPoint2D
     {
-        public Vector2 point, normal;
-        public Collider2D collider, otherCollider;
+        public Vector2 point;
     }
 
     public class Collision2D
     {
-        public Collider2D collider, otherCollider;
-        public Rigidbody2D rigidbody, otherRigidbody;
+        public Collider2D collider;
+        public Rigidbody2D rigidbody;
         public ContactPoint2D[] contacts;
-        public Vector2 relativeVelocity;
-        public int contactCount => contacts.Length;
         public Transform transform => rigidbody != null ? rigidbody.transform : collider.transform;
         public GameObject gameObject => transform.gameObject;
-        public ContactPoint2D GetContact(int index) => contacts[index];
     }
 
     public static class Physics2D
@@ -55,7 +49,6 @@ namespace UnityEngine
             var k = Key(collider1, collider2);
             if (ignore) { ignored.Add(k); touching.Remove(k); } else ignored.Remove(k);
         }
-        public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2) => ignored.Contains(Key(collider1, collider2));
         internal static void Reset() { ignored.Clear(); touching.Clear(); }
 
         class Shape { public Collider2D c; public Rigidbody2D rb; public Vector2 center, half; public float r; public bool circle; }
@@ -102,8 +95,7 @@ namespace UnityEngine
 
         static Collision2D Hit(Shape self, Shape other, Vector2 p) => new Collision2D
         {
-            collider = other.c, otherCollider = self.c, rigidbody = other.rb, otherRigidbody = self.rb,
-            contacts = new[] { new ContactPoint2D { point = p, normal = (self.center - other.center).normalized, collider = other.c, otherCollider = self.c } }
+            collider = other.c, rigidbody = other.rb, contacts = new[] { new ContactPoint2D { point = p } }
         };
 
         static void Tell(Shape s, string message, object arg)

@@ -26,27 +26,16 @@ namespace UnityEngine.SceneManagement
         internal readonly SceneData d;
         internal Scene(SceneData d) { this.d = d; }
         public string name => d?.name;
-        public bool isLoaded => d != null && d.loaded;
-        public bool IsValid() => d != null;
         public GameObject[] GetRootGameObjects() { var sd = d; return Engine.objects.Where(g => !g.destroyed && sd != null && g.sd == sd && g.tr.par == null).ToArray(); }
-        public int rootCount => GetRootGameObjects().Length;
-        public static bool operator ==(Scene a, Scene b) => a.d == b.d;
-        public static bool operator !=(Scene a, Scene b) => a.d != b.d;
-        public override bool Equals(object o) => o is Scene s && s.d == d;
-        public override int GetHashCode() => d?.GetHashCode() ?? 0;
     }
 
     public static class SceneManager
     {
         public static int sceneCount => Engine.loaded.Count;
         public static Scene GetSceneAt(int index) => new Scene(Engine.loaded[index]);
-        public static Scene GetActiveScene() => new Scene(Engine.active);
-        public static bool SetActiveScene(Scene s) { if (!s.isLoaded || s.d == Engine.keep) return false; Engine.active = s.d; return true; }
-        public static Scene GetSceneByName(string name) => new Scene(Engine.loaded.FirstOrDefault(s => s.name == name));
 
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Queue(sceneName, mode, false);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Queue(sceneName, mode, true);
-        public static AsyncOperation UnloadSceneAsync(Scene scene) => scene.isLoaded ? Unload(scene.d) : Unload(null);
         public static AsyncOperation UnloadSceneAsync(string sceneName) => Unload(Engine.loaded.LastOrDefault(s => s.name == sceneName));
 
         static SceneOp Queue(string name, LoadSceneMode mode, bool async)
@@ -120,7 +109,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
             if (path == null || !Engine.resources.TryGetValue(path, out var a) || a == null) return null;

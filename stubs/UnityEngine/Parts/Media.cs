@@ -13,18 +13,13 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         AudioClip m_Clip;
-        bool m_Playing, m_Paused, m_Loop, m_Mute;
-        float m_Volume = 1f;
+        bool m_Playing, m_Paused;
         public AudioClip clip { get => m_Clip; set { if (m_Clip != value) m_Playing = m_Paused = false; m_Clip = value; } }
-        public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
-        public bool loop { get => m_Loop; set => m_Loop = value; }
-        public bool mute { get => m_Mute; set => m_Mute = value; }
         public bool isPlaying => m_Playing && !m_Paused && m_Clip != null && enabled && gameObject.activeInHierarchy;
         // Unity starts nothing on an inactive object or a disabled source; no clip plays nothing.
         public void Play() { if (m_Clip == null || !enabled || !gameObject.activeInHierarchy) return; m_Playing = true; m_Paused = false; }
         public void Stop() { m_Playing = false; m_Paused = false; }
         public void Pause() { if (m_Playing) m_Paused = true; }
-        public void UnPause() => m_Paused = false;
     }
 
     public class RuntimeAnimatorController : Object
@@ -48,11 +43,8 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         string m_Played;
-        // Stand-in only: the name of the clip last played.
-        public string LastPlayed => m_Played;
         public bool isPlaying => m_Played != null;
         public bool Play(string animation) { m_Played = animation; return true; }
-        public bool IsPlaying(string name) => m_Played == name;
         public void Stop() => m_Played = null;
     }
 
@@ -62,8 +54,6 @@ namespace UnityEngine
         MinMaxGradient m_Color = new MinMaxGradient(Color.white);
 
         public bool isPlaying => m_Playing && !m_Paused;
-        public bool isPaused => m_Paused;
-        public bool isStopped => !m_Playing;
         public void Play(bool withChildren = true) { m_Playing = true; m_Paused = false; }
         public void Stop(bool withChildren = true) { m_Playing = false; m_Paused = false; }
         public void Pause(bool withChildren = true) { if (m_Playing) m_Paused = true; }
@@ -86,7 +76,6 @@ namespace UnityEngine
             public Color color; public Gradient gradient;
             public MinMaxGradient(Color color) { this.color = color; gradient = null; }
             public MinMaxGradient(Gradient gradient) { color = Color.white; this.gradient = gradient; }
-            public Color Evaluate(float time) => gradient != null ? gradient.Evaluate(time) : color;
             public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
             public static implicit operator MinMaxGradient(Gradient gradient) => new MinMaxGradient(gradient);
         }

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         bool m_Enabled = true;
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public bool isVisible => m_Enabled && gameObject.activeInHierarchy;
     }
 
     public class SpriteRenderer : Renderer
@@ -27,11 +26,10 @@ namespace UnityEngine
     public class Sprite : Object
     {
         Sprite() { }
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         // Stand-in factory: a named blank sprite.
         public static Sprite Create(string name) => new Sprite { name = name, rect = new Rect(0, 0, 100, 100) };
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture?.name ?? "", texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture?.name ?? "", rect = rect };
     }
 
     public class Texture : Object

@@ -23,18 +23,14 @@ namespace UnityEngine.UI
     {
         string m_Text = "";
         FontStyle m_FontStyle;
-        int m_FontSize = 14;
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
         public FontStyle fontStyle { get => m_FontStyle; set => m_FontStyle = value; }
-        public int fontSize { get => m_FontSize; set => m_FontSize = value; }
     }
 
     public class Image : MaskableGraphic
     {
         Sprite m_Sprite;
-        float m_FillAmount = 1f;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
-        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
 
     public class Selectable : MonoBehaviour
@@ -45,7 +41,6 @@ namespace UnityEngine.UI
         // Unity's editor points targetGraphic at the object's own Graphic when the component is added; done lazily here.
         public Graphic targetGraphic { get => m_TargetGraphic != null ? m_TargetGraphic : (m_TargetGraphic = GetComponent<Graphic>()); set => m_TargetGraphic = value; }
         public Image image { get => targetGraphic as Image; set => m_TargetGraphic = value; }
-        public bool IsInteractable() => m_Interactable;
     }
 
     public class Button : Selectable
@@ -58,7 +53,7 @@ namespace UnityEngine.UI
         public bool Press()
         {
             if (this == null || !gameObject.activeInHierarchy || !enabled || !interactable) return false;
-            var data = new PointerEventData(EventSystem.current) { position = transform.position, pointerEnter = gameObject };
+            var data = new PointerEventData(EventSystem.current) { position = transform.position };
             foreach (var c in GetComponents<Component>())
                 if (c is IPointerEnterHandler h) Engine.Invoke(() => h.OnPointerEnter(data));
             onClick.Invoke();
@@ -83,9 +78,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        float m_MinValue, m_MaxValue = 1f, m_Value;
-        public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
-        public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
+        float m_Value;
+        // The default range, 0 to 1: the game sets no other.
+        public float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
     }
 }
