@@ -67,11 +67,11 @@ public class MedalRotate : Reference {
             .Append(BgImage.DOFade(0, 0.5f))
             .AppendCallback(() => {
                 Destroy(gameObject);
-                if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN) {
-                    MyDelegate.TimingAction(true);
-                }
                 if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN || PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN) {
                     if (ScriptStaricClass.SnakeGameType == GameType.Pause) {
+                        if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN) {
+                            MyDelegate.TimingAction(true);
+                        }
                         ScriptStaricClass.SnakeGameType = GameType.Play;
                         ScriptStaricClass.NoBackStageAccess = false;
                         invincible = new Invincible(GameObject.FindWithTag(SNAKEMANAGER).GetComponent<SnakeMovement>());

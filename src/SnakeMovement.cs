@@ -69,6 +69,10 @@ public class SnakeMovement : Reference
             if (transform.childCount == 0)
             {
                 ScriptStaricClass.SnakeGameType = GameType.Death;
+                if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN)
+                {
+                    MyDelegate.TimingAction(false);//复活时再开始计时
+                }
                 MyDelegate.AudioStart(DEAD);
                 SceneManager.LoadScene(SCENEGAMEOVER, LoadSceneMode.Additive);
             }

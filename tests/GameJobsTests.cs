@@ -186,8 +186,28 @@ public class GameJobsTests : GameTest
         }
         Assert.InRange(Time.time - t0, 119, 300);
         shown = Run("show");
-        Assert.Contains("scenes: TimingMain, GameOver", shown);
+        Assert.Contains("scenes: TimingMain, GameOver\n", shown);
         Assert.Equal("TimeText: 0 s", Line(shown, "TimeText"));
+        // The first game's medal pops up; closing it leaves the ended clock alone: one GameOver, the game counted once.
+        shown = Run("wait 2", "click mBack", "wait 3", "click MedalBg", "wait 3", "show");
+        Assert.Contains("scenes: TimingMain, GameOver\n", shown);
+        Assert.Equal("TimeText: 0 s", Line(shown, "TimeText"));
+        Assert.Equal(1, PlayerPrefs.GetInt("SceneCount"));
+        Assert.Equal(ScriptStaricClass.SCORE, PlayerPrefs.GetInt("CumualativeScore"));
+    }
+
+    [Fact]
+    public void Job11_TimingDeathHoldsTheClockAndTheReviveRestartsItOnce()
+    {
+        Play("TimingModlBtn");
+        string time = Line(Die(30), "TimeText");
+        var shown = Run("click mBack", "wait 3", "click MedalBg", "wait 3", "show"); // the first game's medal
+        Assert.Contains("scenes: TimingMain, GameOver\n", shown);
+        Assert.Equal(time, Line(shown, "TimeText"));
+        Run("click WatchVideoCometolife", "wait 3", "wait 5"); // the ad, then the countdown on coming back
+        ScriptStaricClass.IsNoneInvincible = true;
+        int t = int.Parse(Line(Run("show"), "TimeText").Split(' ')[1]);
+        Assert.Equal("TimeText: " + (t - 4) + " s", Line(Run("wait 4", "show"), "TimeText"));
     }
 
     [Fact]
