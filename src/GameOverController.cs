@@ -67,7 +67,6 @@ public class GameOverController : Reference
         {
             HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.KnightOfValor);
         }
-        StartCoroutine(InitScore());
         ButtonClickClose();//绑定触发事件
     }
 
@@ -121,6 +120,7 @@ public class GameOverController : Reference
             }
             MaxScore.text = "最高记录" + PlayerPrefs.GetInt(TIMINGMAINSCORE) + "分";
         }
+        StartCoroutine(InitScore());
     }
 
     /// <summary>
@@ -186,8 +186,8 @@ public class GameOverController : Reference
             HttpClient client = new HttpClient();
             Dictionary<string, string> _Data = new Dictionary<string, string>();
             _Data.Add("AccessToken", PlayerPrefs.GetString("Token"));
-            _Data.Add("Mode", "0");
-            _Data.Add("Score", PlayerPrefs.GetInt(CLASSMAINSCORE).ToString());
+            _Data.Add("Mode", PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN ? "0" : "1");
+            _Data.Add("Score", PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN ? PlayerPrefs.GetInt(CLASSMAINSCORE).ToString() : PlayerPrefs.GetInt(TIMINGMAINSCORE).ToString());
             _Data.Add("Total", (PlayerPrefs.GetInt(CLASSMAINSCORE) + PlayerPrefs.GetInt(TIMINGMAINSCORE)).ToString());
             IHttpContent content = new FormUrlEncodedContent(_Data);
             client.Post(new Uri("https://api.gamescores.example/v1/score"), content, HttpCompletionOption.AllResponseContent, (r) =>

@@ -58,6 +58,7 @@ public class GoldMove : Reference
         }
         yield return new WaitForSeconds(0.5f);
         PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + ScriptStaricClass.GoldConins);
+        ScriptStaricClass.GoldConins = 0;
 
     }
     /// <summary>

@@ -27,20 +27,20 @@ public class MainInterfaceTaskSystem : Reference
         if (Time.time - ScriptStaricClass.GameTime > 10)
         {
             Debug.Log("任务已生效");
-            if (PlayerPrefs.GetInt(TenGamesofTheDay) == 5)//完成每日十局
+            if (PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN && PlayerPrefs.GetInt(TenGamesofTheDay) == 5)//完成每日十局
             {
                 PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + 10);
             }
-            if (PlayerPrefs.GetInt(ThirteeninningPerDay) == 6)//十三旬
+            if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN && PlayerPrefs.GetInt(ThirteeninningPerDay) == 6)//十三旬
             {
                 PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + 10);   
             }
 
-            if (PlayerPrefs.GetInt(TenGamesofTheDay) == 10)//完成每日十局
+            if (PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN && PlayerPrefs.GetInt(TenGamesofTheDay) == 10)//完成每日十局
             {
                 PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + 20);
             }
-            if (PlayerPrefs.GetInt(ThirteeninningPerDay) == 13)//十三旬
+            if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN && PlayerPrefs.GetInt(ThirteeninningPerDay) == 13)//十三旬
             {
                 PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + 30);
             }

@@ -69,6 +69,7 @@ public class SkinCell : Reference
                     // demote this cell and leave no skin in use.
                     MallSkins.Instance.UpdateSkin();
                     UpdateSkin(SkinType.InUse);
+                    new Skin().UpdateXml(MallSkins.Instance.SkinMallCell);
                     Windows("已使用",0.6f);
                     MyDelegate.AudioStart(POPUPWINDOW);
                 }

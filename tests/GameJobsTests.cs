@@ -172,6 +172,8 @@ public class GameJobsTests : GameTest
     [Fact]
     public void Job11_TimingClockCountsDownFrom120ThenGameOver()
     {
+        WithServer();
+        PlayerPrefs.SetString("Token", "tok");
         Play("TimingModlBtn", wait: "wait 0.5");
         ScriptStaricClass.IsNoneInvincible = true;
         var shown = Run("show");
@@ -193,7 +195,9 @@ public class GameJobsTests : GameTest
         Assert.Contains("scenes: TimingMain, GameOver\n", shown);
         Assert.Equal("TimeText: 0 s", Line(shown, "TimeText"));
         Assert.Equal(1, PlayerPrefs.GetInt("SceneCount"));
-        Assert.Equal(ScriptStaricClass.SCORE, PlayerPrefs.GetInt("CumualativeScore"));
+        int score = ScriptStaricClass.SCORE;
+        Assert.Equal(score, PlayerPrefs.GetInt("CumualativeScore"));
+        Assert.Contains("TimingMainScore: " + score, Run("click GetGoldConins", "wait 3", "show")); // the best sent as Timing
     }
 
     [Fact]
@@ -303,20 +307,20 @@ public class GameJobsTests : GameTest
     {
         WithServer();
         PlayerPrefs.SetString("Token", "tok");
-        PlayerPrefs.SetInt("ClassMainScore", 77);
         PlayerPrefs.SetInt("Gold", 100);
         Play();
         int n = Eat();
         Assert.Contains("[ClosetheResurrection]", Die(30));
         var shown = Run("click ClosetheResurrection", "wait 1.6", "show");
         Assert.Contains("NowText: " + n, shown);
-        Assert.Contains("MaxScore: 最高记录77分", shown);
         Assert.Contains("Money: +" + (n / 2 + 10), shown);
+        using var http = new HttpClient();
+        var best = http.GetStringAsync(System.Environment.GetEnvironmentVariable("GAME_SERVER") + "/v1/score").Result;
+        Assert.Contains("\"NormalModeScore\":" + n + ",", best); // this game's new best
         Assert.Contains("scenes: SampleScene", Run("click GetGoldConins", "wait 1", "show"));
         Run("wait 1.5");
         Assert.Equal(100 + n / 2 + 10, Gold);
-        using var http = new HttpClient();
-        var best = http.GetStringAsync(System.Environment.GetEnvironmentVariable("GAME_SERVER") + "/v1/score").Result;
-        Assert.Contains("\"NormalModeScore\":77", best);
+        Run("click money", "wait 0.5", "click WatchVideoBtn", "wait 5"); // the collected coins are not paid again
+        Assert.Equal(100 + n / 2 + 10 + 50, Gold);
     }
 }

@@ -139,6 +139,20 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
+    public void Job15_BackFromATimingGameOnlyTheTimingTaskCanPay()
+    {
+        PlayerPrefs.SetString("Name", "Bob");
+        PlayerPrefs.SetString("Scene", "TimingMain");
+        PlayerPrefs.SetInt("TenGamesofTheDay", 10);
+        PlayerPrefs.SetInt("ThirteeninningPerDay", 5);
+        ScriptStaricClass.GameTime = -60; // the game lasted a minute
+        Boot();
+        Run("wait 2");
+        Assert.Equal(6, PlayerPrefs.GetInt("ThirteeninningPerDay"));
+        Assert.Equal(10, Gold);
+    }
+
+    [Fact]
     public void Job16_PropShopSellsForCoinsSavesTheCountsAndTheGameShowsThem()
     {
         Menu();
@@ -173,6 +187,7 @@ public class MenuJobsTests : GameTest
         Assert.Contains("[SkinEffectBtn]", shown);
         Assert.Contains("Notice: 金币不足", Run("click SkinEffectBtn", "wait 0.5", "click Btnskin2", "show"));
         Assert.Contains("BtnText0: 使用中", Run("wait 1", "click Btnskin0", "show"));
+        Assert.Equal(0, new Skin().LoadEmPloyID());
         Assert.Contains("RightText10: 1/3", Run("click Btnskin10", "wait 2.5", "show"));
         shown = Run("click Btnskin10", "wait 2.5", "click Btnskin10", "wait 2.5", "show");
         Assert.Contains("BtnText10: 使用中", shown);
