@@ -225,6 +225,9 @@ public static class MenuPanels
         sc.QQBtn = Build.Button(prefix + "QQBtn", plank, "QQ");
         sc.QQZoneBtn = Build.Button(prefix + "QQZoneBtn", plank, "QQ空间");
         sc.SinaMicroblogBtn = Build.Button(prefix + "SinaMicroblogBtn", plank, "微博");
+        // The scene's save button: the game over panel saves the record picture, the menu's the invite picture.
+        string picture = prefix == "Over" ? "Record" : "Invite";
+        Build.Button(prefix + "SaveBtn", plank, "保存图片").onClick.AddListener(() => sc.NativeGalleryTexture2D(picture));
         return Done(ui);
     }
 

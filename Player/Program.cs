@@ -1,4 +1,4 @@
-// The Player's entry: boots the first scene, then runs one command per line of standard input.
+// The Player's entry: boots the first scene, runs one command per line of standard input, then quits as the app does.
 using System;
 using UnityEngine;
 
@@ -11,6 +11,7 @@ public static class Program
         string line;
         while (!Engine.Quit && (line = Console.ReadLine()) != null)
             if (!Host.Execute(line)) break;
+        Engine.End();
         Engine.Out.Flush();
     }
 }

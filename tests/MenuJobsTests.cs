@@ -155,20 +155,21 @@ public class MenuJobsTests : GameTest
     [Fact]
     public void Job16_PropShopSellsForCoinsSavesTheCountsAndTheGameShowsThem()
     {
-        Menu();
-        Assert.Contains("CellCntText1: 已有 0", Run("click prop", "wait 0.5", "show"));
-        var shown = Run("click _Button1", "show");
+        // The Player as started: buy, buy again without the coins, close with Escape and quit with Escape twice.
+        Console.SetIn(new StringReader(string.Join("\n", "wait 2", "type fristNameOK Bob", "click firstOk", "wait 2",
+            "click prop", "wait 0.5", "click _Button1", "show", "click _Button1", "show", "key Escape", "key Escape", "wait 0.5", "key Escape", "wait 0.1")));
+        Program.Main();
+        var shown = Output.ToString();
         Assert.Contains("CellCntText1: 已有 1", shown);
         Assert.Contains("HitText: 爆破+1", shown);
-        Assert.Equal(80, Gold);
-        shown = Run("click _Button1", "show");
         Assert.Contains("Notice: 金币不足", shown);
-        Assert.Contains("CellCntText1: 已有 1", shown);
+        Assert.True(Engine.Quit);
         Assert.Equal(80, Gold);
-        Run("click PropReturnBtn");
         Assert.Equal("0@1@0@0@0@", PlayerPrefs.GetString("ItemCnt"));
         PlayerPrefs.SetString("GameGuide", "True");
-        shown = Run("click ClassicModlBtn", "wait 1.5", "show");
+        Boot();
+        Assert.Contains("CellCntText1: 已有 1", Run("wait 2", "click prop", "wait 0.5", "show"));
+        shown = Run("click PropReturnBtn", "click ClassicModlBtn", "wait 1.5", "show");
         Assert.Contains("scenes: ClassMain", shown);
         Assert.Contains("_ItemCnt: 1", shown);
     }
@@ -346,9 +347,18 @@ public class MenuJobsTests : GameTest
     public void Job25_SavesAPictureToTheGallery()
     {
         Menu();
-        var o = Run("send SampleSceneController NativeGalleryTexture2D Invite");
         string file = Path.Combine(DataDir, "GalleryTest", "Image.png");
-        Assert.Contains("[gallery] saved " + file, o);
-        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(file).Take(4));
+        Assert.Contains("ArgumentNullException", Run("click share", "wait 1", "send shareUI NativeGalleryTexture2D Nope"));
+        Assert.False(File.Exists(file));
+        Assert.Contains("[gallery] saved " + file, Run("click SaveBtn"));
+        Assert.Equal((720, 1280), PngSize(file));
+    }
+
+    // A PNG's width and height, from its header.
+    internal static (int, int) PngSize(string file)
+    {
+        var b = File.ReadAllBytes(file);
+        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, b.Take(4));
+        return (System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(16)), System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(20)));
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop: the host API (Reset, scenes, assets, Step/Run, posts, focus) and the object lifecycle,
+// Stand-in for the Unity player loop: the host API (Reset, scenes, assets, Step/Run, posts, focus, End) and the object lifecycle,
 // messages, coroutines, Destroy and Instantiate behind UnityEngine's classes. Also Time.
 using System;
 using System.Collections;
@@ -73,6 +73,13 @@ namespace UnityEngine
         {
             foreach (var b in behaviours.ToArray())
                 if (b.awoken && !b.destroyed && b.isActiveAndEnabled) Send(b, "OnApplicationFocus", focus);
+        }
+
+        // The app quits: as on a phone, the loaded scenes' objects are destroyed, so their OnDisable and OnDestroy run.
+        public static void End()
+        {
+            foreach (var g in objects.ToArray())
+                if (!g.destroyed && g.tr.par == null && g.sd != null && g.sd.loaded) DestroyNow(g);
         }
 
         public static void Run(float seconds) { for (int n = (int)Math.Ceiling(seconds * 60 - 1e-4); n > 0 && !Quit; n--) Step(); }
