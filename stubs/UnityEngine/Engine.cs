@@ -78,8 +78,7 @@ namespace UnityEngine
         // The app quits: as on a phone, the loaded scenes' objects are destroyed, so their OnDisable and OnDestroy run.
         public static void End()
         {
-            foreach (var g in objects.ToArray())
-                if (!g.destroyed && g.tr.par == null && g.sd != null && g.sd.loaded) DestroyNow(g);
+            foreach (var sd in keep == null ? loaded : loaded.Append(keep)) SceneManager.DestroyObjects(sd);
         }
 
         public static void Run(float seconds) { for (int n = (int)Math.Ceiling(seconds * 60 - 1e-4); n > 0 && !Quit; n--) Step(); }

@@ -70,7 +70,7 @@ namespace UnityEngine.SceneManagement
                 op.Finish();
             }
         }
-        static void DestroyObjects(SceneData sd)
+        internal static void DestroyObjects(SceneData sd)
         {
             foreach (var g in Engine.objects.ToArray()) if (!g.destroyed && g.sd == sd && g.tr.par == null) Engine.DestroyNow(g);
         }
