@@ -318,7 +318,7 @@ public class GameJobsTests : GameTest
         var best = http.GetStringAsync(System.Environment.GetEnvironmentVariable("GAME_SERVER") + "/v1/score").Result;
         Assert.Contains("\"NormalModeScore\":" + n + ",", best); // this game's new best
         Run("click Flaunt", "wait 1", "click OverSaveBtn"); // the record picture to the gallery
-        Assert.Equal((720, 1280), MenuJobsTests.PngSize(Path.Combine(DataDir, "GalleryTest", "Image.png")));
+        Assert.Equal((720, 1280), PngSize(Path.Combine(DataDir, "GalleryTest", "Image.png")));
         Run("click OverReturnBtn", "wait 1");
         Assert.Contains("scenes: SampleScene", Run("click GetGoldConins", "wait 1", "show"));
         Run("wait 1.5");

@@ -354,11 +354,4 @@ public class MenuJobsTests : GameTest
         Assert.Equal((720, 1280), PngSize(file));
     }
 
-    // A PNG's width and height, from its header.
-    internal static (int, int) PngSize(string file)
-    {
-        var b = File.ReadAllBytes(file);
-        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, b.Take(4));
-        return (System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(16)), System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(20)));
-    }
 }

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -44,6 +45,14 @@ public abstract class GameTest : IDisposable
     }
 
     protected static int Gold => PlayerPrefs.GetInt("Gold");
+
+    // A PNG's width and height, from its header.
+    protected static (int, int) PngSize(string file)
+    {
+        var b = File.ReadAllBytes(file);
+        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, b.Take(4));
+        return (System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(16)), System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(20)));
+    }
 
     protected void Boot() => Host.Boot();
 
