@@ -90,8 +90,8 @@ public class AudioController : Reference
     //判断游戏进入前后台，音频是否继续播放！
     private void OnApplicationFocus(bool focus)
     {
-        // Fires when focus is lost. It restarts music if the toggle is on and nothing is playing.
-        if (focus == false && PlayerPrefs.GetInt(AudioCon) == 2 && !Audio.isPlaying)
+        // Fires when focus comes back. It restarts music if the toggle is on and nothing is playing.
+        if (focus == true && PlayerPrefs.GetInt(AudioCon) == 2 && !Audio.isPlaying)
         {
             Audio.Play();
         }

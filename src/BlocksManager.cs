@@ -100,6 +100,7 @@ public class BlocksManager : Reference {
 						Destroy (SIMPLES);
 					} 
 				}
+				SimpleBoxPositions.Add (BlockPosition);
 			}
 
 			if (SM.transform.childCount > 0) {
@@ -148,6 +149,7 @@ public class BlocksManager : Reference {
 			
 			//保存.当前新生成的刚购
 		 SimpleBoxPositions.Add (BlockPosition);
+			SimpleBoxPositions.Add (SSBlcokPosition);
 		//生成绿色的蛇身
 			GameObject spawnedSS = Instantiate (BlockPrefab, BlockPosition, Quaternion.identity , this.transform) as GameObject;   
 		spawnedSS.name = SIMPLEBOX;
@@ -170,10 +172,10 @@ public class BlocksManager : Reference {
 				BlarkTime = Time.time;
 				IsBlark = true;
 			}
-			if (IsBlark&&(Time.time - BlarkTime) >= 1) {
-				IsBlark = false;
-				BlarkTime = 0;
-			}
+		}
+		if (IsBlark&&(Time.time - BlarkTime) >= 1) {
+			IsBlark = false;
+			BlarkTime = 0;
 		}
 	}
 }

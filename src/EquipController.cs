@@ -99,12 +99,13 @@ public class EquipController : Reference
         Transform DelayInstantiate = Instantiate(DelayProps) as Transform;
         DelayInstantiate.position = DelColliderPos;
         DelayInstantiate.SetParent(Camera.main.transform);
+        DelayPropsType DelayType = _DelayPropsType;//生成时的计时量
         Sequence sequence = DOTween.Sequence();
         sequence.Append(DelayInstantiate.DOLocalMove(new Vector3(2.94f, 5.92f, 10), 0.8f))
                   .Append(GameObject.FindWithTag(GAMECONTROLLER).GetComponent<TimingMainController>().TimeText.transform.DOScale(new Vector3(2, 2, 2), 0.2f))
                   .AppendCallback(() =>
                   {
-                      TimingMainController.AddTimeCount((int)_DelayPropsType);
+                      TimingMainController.AddTimeCount((int)DelayType);
                   })
                   .Append(GameObject.FindWithTag(GAMECONTROLLER).GetComponent<TimingMainController>().TimeText.transform.DOScale(new Vector3(1, 1, 1), 0.2f));
     }

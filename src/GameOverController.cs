@@ -179,7 +179,7 @@ public class GameOverController : Reference
     /// <returns></returns>
     private IEnumerator InitScore()
     {
-        UnityWebRequest web = UnityWebRequest.Get("https://api.gamescores.example/v1/score");
+        using UnityWebRequest web = UnityWebRequest.Get("https://api.gamescores.example/v1/score");
         yield return web.SendWebRequest();
         if (!(web.isNetworkError || web.isHttpError))
         {
@@ -190,12 +190,12 @@ public class GameOverController : Reference
             _Data.Add("Score", PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN ? PlayerPrefs.GetInt(CLASSMAINSCORE).ToString() : PlayerPrefs.GetInt(TIMINGMAINSCORE).ToString());
             _Data.Add("Total", (PlayerPrefs.GetInt(CLASSMAINSCORE) + PlayerPrefs.GetInt(TIMINGMAINSCORE)).ToString());
             IHttpContent content = new FormUrlEncodedContent(_Data);
+            client.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
+            client.Headers.Add("Mode", PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN ? "0" : "1");
+            client.Headers.Add("Score", PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN ? PlayerPrefs.GetInt(CLASSMAINSCORE).ToString() : PlayerPrefs.GetInt(TIMINGMAINSCORE).ToString());
+            client.Headers.Add("Total", (PlayerPrefs.GetInt(CLASSMAINSCORE) + PlayerPrefs.GetInt(TIMINGMAINSCORE)).ToString());
             client.Post(new Uri("https://api.gamescores.example/v1/score"), content, HttpCompletionOption.AllResponseContent, (r) =>
             {
-                client.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
-                client.Headers.Add("Mode", PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN ? "0" : "1");
-                client.Headers.Add("Score", PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN ? PlayerPrefs.GetInt(CLASSMAINSCORE).ToString() : PlayerPrefs.GetInt(TIMINGMAINSCORE).ToString());
-                client.Headers.Add("Total", (PlayerPrefs.GetInt(CLASSMAINSCORE) + PlayerPrefs.GetInt(TIMINGMAINSCORE)).ToString());
             }, null);
         }
     }

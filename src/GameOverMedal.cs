@@ -48,7 +48,7 @@ public class GameOverMedal : Reference
     /// <returns></returns>
     private IEnumerator GetTime()
     {
-        UnityWebRequest unityWeb = UnityWebRequest.Get("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
+        using UnityWebRequest unityWeb = UnityWebRequest.Get("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
         yield return unityWeb.SendWebRequest();
         if (unityWeb.isNetworkError || unityWeb.isHttpError)
         {

@@ -27,7 +27,7 @@ public class MaxScore : Reference
     private IEnumerator SendRequestMaxScoreGet()
     {
         Uri PathUrl = new Uri("https://scores.example/v1/score");
-        UnityWebRequest uwr = UnityWebRequest.Get(PathUrl);
+        using UnityWebRequest uwr = UnityWebRequest.Get(PathUrl);
         yield return uwr.SendWebRequest();
         if (uwr.isHttpError || uwr.isNetworkError)
         {

@@ -26,11 +26,11 @@ public class NetWorkTime : Reference
     private IEnumerator GetTime()
     {
         //时间戳
-        UnityWebRequest www = UnityWebRequest.Get("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
+        using UnityWebRequest www = UnityWebRequest.Get("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
         yield return www.SendWebRequest();
         if (www.isHttpError || www.isNetworkError)
         {
-            monthAndDay = System.DateTime.Now.Year.ToString() + DateTime.Now.Month + DateTime.Now.Day;
+            monthAndDay = System.DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00");
 
             if (Week(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day) == (int)WeekType.IsTrue)
             {
@@ -52,7 +52,7 @@ public class NetWorkTime : Reference
         {
             string Now = www.downloadHandler.text.Split('=')[1].Substring(0, 10).ToString();
             startTime = GetTime(Now);
-            monthAndDay = startTime.Year.ToString() + startTime.Month + startTime.Day;
+            monthAndDay = startTime.Year.ToString() + startTime.Month.ToString("00") + startTime.Day.ToString("00");
             Debug.Log(monthAndDay);
 
             if (Week(startTime.Year, startTime.Month, startTime.Day) == 0)

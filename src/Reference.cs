@@ -120,15 +120,15 @@ public abstract class Reference : BaseClass
         string _Num = "";
         if (_NumGold >= 1000000)
         {
-            _Num = (Mathf.Round(_NumGold / 100000) / 10) + "B";
+            _Num = (Mathf.Round(_NumGold / 100000) / 10) + "M";
         }
         else if (_NumGold >= 100000)
         {
-            _Num = (Mathf.Round(_NumGold / 10000) / 10) + "T";
+            _Num = (Mathf.Round(_NumGold / 100) / 10) + "K";
         }
         else if (_NumGold >= 10000)
         {
-            _Num = (Mathf.Round(_NumGold / 1000) / 10) + "M";
+            _Num = (Mathf.Round(_NumGold / 100) / 10) + "K";
         }
         else if (_NumGold >= 1000)
         {

@@ -63,7 +63,7 @@ public class SampleSceneController : SceneLoadAsyn
         changeName.SetActive(false);
         FirstNameBackground.transform.DOLocalMoveY(50, 0.5f);
         //请求玩家信息
-        UnityWebRequest web = new UnityWebRequest("https://api.example/v1/user");
+        using UnityWebRequest web = new UnityWebRequest("https://api.example/v1/user");
         yield return web.SendWebRequest();
         if (!web.isHttpError && !web.isNetworkError)
         {
@@ -172,7 +172,7 @@ public class SampleSceneController : SceneLoadAsyn
             playerName.text = Reference.NameLength(fristNameOK.text, 9);
             //走合法途径
             //获取rest token
-            UnityWebRequest web = UnityWebRequest.Get("https://api.example/v1/user");
+            using UnityWebRequest web = UnityWebRequest.Get("https://api.example/v1/user");
             yield return web.SendWebRequest();
             if (!web.isNetworkError && !web.isHttpError)
             {
@@ -183,6 +183,7 @@ public class SampleSceneController : SceneLoadAsyn
                 client.Post(new Uri("https://api.example/v1/user"), q, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage r)
                 {
                     JsonData json = JsonMapper.ToObject(r.ReadAsString());
+                    PlayerPrefs.SetString("Token", (json["res"]["AccessToken"]).ToString());// 重置 token
                     //更改玩家昵称
                     Dictionary<string, string> para = new Dictionary<string, string>();
                     para.Add("NickName", PlayerPrefs.GetString("Name"));
@@ -227,7 +228,7 @@ public class SampleSceneController : SceneLoadAsyn
 
             //走合法途径
             //获取rest token
-            UnityWebRequest web = UnityWebRequest.Get("https://api.example/v1/user");
+            using UnityWebRequest web = UnityWebRequest.Get("https://api.example/v1/user");
             yield return web.SendWebRequest();
             if (!web.isNetworkError && !web.isHttpError)
             {

@@ -78,8 +78,7 @@ public class SankingButton : Reference
     /// <returns></returns>
     IEnumerator SendRequestGet()
     {
-        UnityWebRequest unityWeb = UnityWebRequest.Get("https://api.example/v1/score/rank");
-        unityWeb.SetRequestHeader("AccessToken", PlayerPrefs.GetString("Token"));
+        using UnityWebRequest unityWeb = UnityWebRequest.Get("https://api.example/v1/score/rank");
         yield return unityWeb.SendWebRequest();
         if (unityWeb.isHttpError || unityWeb.isNetworkError)
         {
@@ -98,17 +97,20 @@ public class SankingButton : Reference
             parames.Add("code", "0");
             parames.Add("res", "");
             IHttpContent q = new FormUrlEncodedContent(parames);
+            BrootMaxScore.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
+            bool Corrected = false;
             BrootMaxScore.Post(new Uri("https://api.example/v1/score/"), q, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
                 {
-                    BrootMaxScore.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
                     BrootMaxScore.Get(new Uri("https://api.example/v1/score/rank"), HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage respond)
                     {
                         string JsonValue = respond.ReadAsString();
 
                         PlayerPrefs.SetString(JsonRanking, JsonValue);
-
+                        Corrected = true;
                     });
                 }, null);
+            //订正后的排行榜到了再解析
+            while (!Corrected) yield return null;
 
             //Json解析
             JsonData data = JsonMapper.ToObject(PlayerPrefs.GetString(JsonRanking));
@@ -140,7 +142,7 @@ public class SankingButton : Reference
             //Json解析
             JsonData data = JsonMapper.ToObject(PlayerPrefs.GetString(JsonRanking));
             myScore.text = NameLength((data["res"]["MyScore"]).ToString(), 9);
-            mySanking.text = NameLength(((int)(data["res"]["MyRank"])).ToString(), 9);
+            mySanking.text = NameLength(((int)(data["res"]["MyRank"]) + 1).ToString(), 9);
         }
     }
 }

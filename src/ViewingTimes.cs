@@ -24,7 +24,7 @@ public class ViewingTimes
     static int daydiff;
     public static IEnumerator GetAbsTime()
     {
-        UnityWebRequest unityWeb = UnityWebRequest.Get("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
+        using UnityWebRequest unityWeb = UnityWebRequest.Get("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
         yield return unityWeb.SendWebRequest();
         if (unityWeb.isHttpError || unityWeb.isNetworkError)
         {

@@ -50,12 +50,15 @@ public class MenuJobsTests : GameTest
         Assert.Contains("[ClassicModlBtn]", shown);
     }
 
-    [Fact]
-    public void Job2_FirstRunAsksTheNameSavesItRegistersItAndGives200Coins()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)] // offline at launch, online at OK: the name is registered under the token the OK gets
+    public void Job2_FirstRunAsksTheNameSavesItRegistersItAndGives200Coins(bool onlineAtLaunch)
     {
-        WithServer();
+        if (onlineAtLaunch) WithServer();
         Boot();
         Assert.Contains("[firstOk]", Run("wait 2", "show"));
+        if (!onlineAtLaunch) WithServer();
         Assert.Contains("Notice: 请输入用户名", Run("type fristNameOK", "click firstOk", "show"));
         var shown = Run("type fristNameOK Bob", "click firstOk", "wait 2", "show");
         Assert.Contains("playerName: Bob", shown);
@@ -339,7 +342,7 @@ public class MenuJobsTests : GameTest
         Boot();
         Run("wait 2");
         var now = DateTime.Now;
-        Assert.Equal(now.Year.ToString() + now.Month + now.Day, PlayerPrefs.GetString("TimeDay"));
+        Assert.Equal(now.ToString("yyyyMMdd"), PlayerPrefs.GetString("TimeDay"));
         Assert.All(daily, k => Assert.Equal(0, PlayerPrefs.GetInt(k)));
     }
 

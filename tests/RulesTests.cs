@@ -195,7 +195,7 @@ public class ReferenceTests : GameTest
     public void NumGoldShortensEachRange()
     {
         var values = new float[] { 999, 1000, 1500, 10000, 12345, 100000, 350000, 1000000, 4500000 };
-        Assert.Equal(new[] { "999", "1K", "1.5K", "1M", "1.2M", "1T", "3.5T", "1B", "4.5B" },
+        Assert.Equal(new[] { "999", "1K", "1.5K", "10K", "12.3K", "100K", "350K", "1M", "4.5M" },
             values.Select(v => Reference.NumGold(v)).ToArray());
     }
 }
@@ -229,7 +229,7 @@ public class NetWorkTimeTests : GameTest
             Engine.Run(0.1f);
         }
         var now = DateTime.Now;
-        string today = now.Year.ToString() + now.Month + now.Day;
+        string today = now.ToString("yyyyMMdd");
         PlayerPrefs.SetString("TimeDay", "199911");
         Start(2);
         Assert.All(Daily, k => Assert.Equal(0, PlayerPrefs.GetInt(k)));

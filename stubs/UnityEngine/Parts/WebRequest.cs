@@ -43,7 +43,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
 
@@ -60,6 +60,9 @@ namespace UnityEngine.Networking
         public static UnityWebRequest Get(Uri uri) => Get(uri.AbsoluteUri);
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
+
+        // Nothing native is held here: the answer is already read whole.
+        public void Dispose() { }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
