@@ -41,6 +41,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_SERVER", null);
         Engine.Out = Output;
         Engine.Reset();
+        UnityEngine.Random.InitState(1); // the same board each run: a test may not meet a block it did not place
         foreach (var kv in initial) kv.Key.SetValue(null, Copy(kv.Value));
     }
 
