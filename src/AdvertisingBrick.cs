@@ -24,7 +24,7 @@ public class AdvertisingBrick : Reference
         //寻找蛇对象
         SM = GameObject.FindWithTag(Reference.SNAKEMANAGER).GetComponent<SnakeMovement>();
         //根据手机进行适配，筛选出非18：9全面屏进行适配调整
-        this.transform.localScale *=(float)UnityEngine.Screen.width/ (float)UnityEngine.Screen.height / 0.5625f;
+        this.transform.localScale *=(float)UnityEngine.Screen.width/ UnityEngine.Screen.height / 0.5625f;
         //生命值随机生成
         Life = Random.Range(01, 16);
         //将生命值赋给子对象

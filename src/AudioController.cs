@@ -45,7 +45,7 @@ public class AudioController : Reference
                 PlayerPrefs.SetInt(AudioCon, 2);
                 AudioBtn.image.sprite = _Sprite[1];
                 //当第一次进入游戏的时候，它也是播放状态！
-                yield return new WaitForSeconds(1.2f); ;
+                yield return new WaitForSeconds(1.2f);
                 GetComponent<AudioSource>().Play();
                 break;
             case 1:

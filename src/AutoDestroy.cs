@@ -21,7 +21,7 @@ public class AutoDestroy : Reference
 
     private void Start()
     {
-        transform.localScale *= (float)Screen.width / (float)Screen.height / 0.5625f;
+        transform.localScale *= (float)Screen.width / Screen.height / 0.5625f;
         SM = GameObject.FindGameObjectWithTag(SNAKEMANAGER).GetComponent<SnakeMovement>();
         // 蛇越长方块越硬, 最多49
         life = Random.Range(1, SM.BodyParts.Count / 2 + 10 >= 50 ? 50 : SM.BodyParts.Count / 2 + 10);

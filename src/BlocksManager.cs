@@ -87,7 +87,7 @@ public class BlocksManager : Reference {
 				DataY = offSetEndPos (DataY);
 			}
 			Vector3 BlockPosition = new Vector3 (DataX, DataY, 0);  
-			GameObject SIMPLES = Instantiate (BoxPrefab, BlockPosition, Quaternion.identity , this.transform) as GameObject;
+			GameObject SIMPLES = Instantiate (BoxPrefab, BlockPosition, Quaternion.identity , this.transform);
 			SIMPLES.transform.SetParent(BlockSetPr);
 
 			//判断落下的块是否重叠
@@ -151,7 +151,7 @@ public class BlocksManager : Reference {
 		 SimpleBoxPositions.Add (BlockPosition);
 			SimpleBoxPositions.Add (SSBlcokPosition);
 		//生成绿色的蛇身
-			GameObject spawnedSS = Instantiate (BlockPrefab, BlockPosition, Quaternion.identity , this.transform) as GameObject;   
+			GameObject spawnedSS = Instantiate (BlockPrefab, BlockPosition, Quaternion.identity , this.transform);   
 		spawnedSS.name = SIMPLEBOX;
 			spawnedSS.tag = SIMPLEBOX;
 			spawnedSS.layer = LayerMask.NameToLayer ("Default");
@@ -160,7 +160,7 @@ public class BlocksManager : Reference {
 
 
 		// With netWork 3 and MaxWork 50, a prop spawns on 3 of 50 values, about 6%.
-		if ((int)Random.Range (0, MaxWork) < netWork) { 
+		if (Random.Range (0, MaxWork) < netWork) { 
 				Instantiate (prop, SSBlcokPosition, Quaternion.identity , this.transform); 
 			} 
 		//生成食物, 与方块不同列

@@ -35,12 +35,12 @@ public class ClassMainController :Reference{
 				// The index is the prop type and the sprite index; a zero count, or the Attract
 				// prop, gets no button.
 				if (ItemCnt [i] != 0&&i!=(int)BurEauPropType.Attract) {
-					GameObject BtnProps = Instantiate (this.BtnProp) as GameObject;  
+					GameObject BtnProps = Instantiate (this.BtnProp);  
 					BtnProps.transform.SetParent (_Tran); 
 					BtnProps.transform.localScale = Vector3.one;  
 					BtnProps.GetComponent<BtnProp> ()._Image.sprite = _Sprite [i];
 					BtnProps.GetComponent<BtnProp> ().ItemCnt = ItemCnt [i]; 
-					BtnProps.GetComponent<BtnProp> ()._BurEauPropType = (BurEauPropType)(int)i;
+					BtnProps.GetComponent<BtnProp> ()._BurEauPropType = (BurEauPropType)i;
 					BtnProps.GetComponent<Button> ().onClick.AddListener (BtnProps.GetComponent<BtnProp> ().RemoveItemCnt);   
 				}
 			}  

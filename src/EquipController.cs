@@ -71,7 +71,7 @@ public class EquipController : Reference
     /// </summary>
     public void InstantiateDyn()
     {
-        Transform BoomInstantiate = Instantiate(mBoom) as Transform;
+        Transform BoomInstantiate = Instantiate(mBoom);
         BoomInstantiate.SetParent(Camera.main.transform);
         BoomInstantiate.localPosition = new Vector3(0, 0, 10);
         Vector2 LocalPos = new Vector2(0f, 0f);
@@ -86,7 +86,7 @@ public class EquipController : Reference
     /// </summary>
     public void InsTantiateMag()
     {
-        Transform m_Manget = Instantiate(_ColliderMan) as Transform;
+        Transform m_Manget = Instantiate(_ColliderMan);
         m_Manget.SetParent(Camera.main.transform);
         m_Manget.localPosition = new Vector3(0, 0, 10);
     }
@@ -96,7 +96,7 @@ public class EquipController : Reference
     /// </summary>
     public void InstantiateDel()
     {
-        Transform DelayInstantiate = Instantiate(DelayProps) as Transform;
+        Transform DelayInstantiate = Instantiate(DelayProps);
         DelayInstantiate.position = DelColliderPos;
         DelayInstantiate.SetParent(Camera.main.transform);
         DelayPropsType DelayType = _DelayPropsType;//生成时的计时量

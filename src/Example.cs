@@ -171,7 +171,7 @@ public sealed class Example : Reference
             {
                 //复活
                 MyDelegate.EquipDeathDelegte();
-                PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + 3);
+                PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + 3);
                 ScriptStaricClass.NumberOfResurrection++;
                 // Medal progress is capped at 5. For example, the 7th revive reports 5.
                 int ReviveCount = ScriptStaricClass.NumberOfResurrection >= 5 ? 5 : ScriptStaricClass.NumberOfResurrection;
@@ -184,30 +184,30 @@ public sealed class Example : Reference
                 Debug.Log(ScriptStaricClass.SCORE + "金币数量");
                 // Integer division. SCORE 30 gives (15+10)*2 = 50 coins, and SCORE 31 gives the
                 // same 50.
-                PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + (ScriptStaricClass.SCORE / 2 + 10) * 2);
-                PlayerPrefs.SetInt("GoldMove", 1);
+                PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + (ScriptStaricClass.SCORE / 2 + 10) * 2);
+                PlayerPrefs.SetInt(GoldMove, 1);
                 // The scene change completes on the next frame, so resetting mVideoType below
                 // still takes effect.
-                UnityEngine.SceneManagement.SceneManager.LoadScene("SampleScene");
+                UnityEngine.SceneManagement.SceneManager.LoadScene(SCENESAMPLESCENE);
                 ScriptStaricClass.mVideoType = VideoType.None;
             }
             //点击iswacthes  gonggao 
             if (ScriptStaricClass.mVideoType == VideoType.MaininterfaceisVideo)
             {
                 Debug.Log("看视频+50金币,每日十次");
-                PlayerPrefs.SetInt("WatchVideo", PlayerPrefs.GetInt("WatchVideo") + 1);
+                PlayerPrefs.SetInt(WatchVideo, PlayerPrefs.GetInt(WatchVideo) + 1);
                 // Both callbacks run when the sequence plays after this method returns. This is
                 // after mVideoType is reset, which the gold add does not depend on.
                 DG.Tweening.DOTween.Sequence().
                     AppendCallback(() =>
                     {
                         Windows("加50金币", 0.6f);
-                        MyDelegate.AudioStart("PopupWindow");
+                        MyDelegate.AudioStart(POPUPWINDOW);
 
                     }).AppendCallback(() =>
                     {
                         MyDelegate.GoldMove();
-                        PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + 50);
+                        PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + 50);
                     });
                 ScriptStaricClass.mVideoType = VideoType.None;
             }
@@ -231,10 +231,10 @@ public sealed class Example : Reference
             if (ScriptStaricClass.mVideoType == VideoType.Brick)
             {
                 Reference.Windows("+50分200金币", 3f);
-                PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + 200);
+                PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + 200);
                 ScriptStaricClass.SCORE += 50;
                 // Needs an object tagged SnakeManager with a SnakeMovement in the current scene.
-                Invincible _invincible = new Invincible(GameObject.FindWithTag("SnakeManager").GetComponent<SnakeMovement>());
+                Invincible _invincible = new Invincible(GameObject.FindWithTag(SNAKEMANAGER).GetComponent<SnakeMovement>());
                 //让蛇5秒内无敌
                 _invincible.EquipDeath(5f);
                 //暂停背景音乐
@@ -249,11 +249,10 @@ public sealed class Example : Reference
                 ScriptStaricClass.mVideoType = VideoType.None;
             }
             //增加上天的成绩 观看视频广告
-            int _AbsCont = PlayerPrefs.GetInt("AbsCount");
             // AbsCount counts every ad close, of any type.
-            PlayerPrefs.SetInt("AbsCount", _AbsCont + 1);
+            PlayerPrefs.SetInt(AbsCount, PlayerPrefs.GetInt(AbsCount) + 1);
             //獎牌顺便就
-            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.TheGodOfTheSky, PlayerPrefs.GetInt("AbsCount"));
+            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.TheGodOfTheSky, PlayerPrefs.GetInt(AbsCount));
             // Runs on this Example instance, which Start stored in ViewingTimes.Instance.mono.
             ViewingTimes.Instance.mono.StartCoroutine(ViewingTimes.GetAbsTime());
 

@@ -51,19 +51,19 @@ public class GameController : Reference
         MenuScoreText.text = string.Format("分数:{0}", ScriptStaricClass.SCORE);
         if ((IsScore) && (PlayerPrefs.GetInt(CumualativeScore) + ScriptStaricClass.SCORE >= 10000))
         {
-            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.GodOfLoveMedal,(int?)10000);
+            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.GodOfLoveMedal,10000);
             IsScore = false;
         }
         var GoldIndex = (ScriptStaricClass.SCORE ) /2;
         if ((GoldIndex >= 500) && (GoldMin))
         {
-            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.KnightOfValor, (int?)500);
+            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.KnightOfValor, 500);
             PlayerPrefs.SetInt(StrGoldMin, 500);
             GoldMin = false;
         }
         if ((GoldIndex >= 1000) && (GoldMax))
         {
-            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.SwiftHorseMedal, (int?)1000);
+            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.SwiftHorseMedal, 1000);
             PlayerPrefs.SetInt(StrGoldMax, 1000);
             GoldMax = false;
         }

@@ -21,8 +21,8 @@ public class Invincible : EquipState
         if (_EquipType == EquipType.Invincible)
         {
             Debug.Log("吃到了无敌道具");
-            SM.SnakeParticle[4].gameObject.SetActive(true);
-            SM.SnakeParticle[4].Play();
+            SM.SnakeParticle[(int)EquipType.Invincible].gameObject.SetActive(true);
+            SM.SnakeParticle[(int)EquipType.Invincible].Play();
             // Default duration is Index, 5 seconds.
             MonoClass.Instance.Mono.StartCoroutine(UintSupertime(Index));
         }
@@ -33,8 +33,8 @@ public class Invincible : EquipState
     /// </summary>
     public void EquipDeath(float Index)
     {
-        SM.SnakeParticle[4].gameObject.SetActive(true);
-        SM.SnakeParticle[4].Play();
+        SM.SnakeParticle[(int)EquipType.Invincible].gameObject.SetActive(true);
+        SM.SnakeParticle[(int)EquipType.Invincible].Play();
 
         MonoClass.Instance.Mono.StartCoroutine(UintSupertime(Index));
     }
@@ -47,7 +47,7 @@ public class Invincible : EquipState
         // The particle follows the head, 0.8 above it, only while the shared flag is set.
         if (ScriptStaricClass.IsNoneInvincible && SM.BodyParts.Count > 0)
         {
-            SM.SnakeParticle[4].transform.position = SM.BodyParts[0].position + new Vector3(0, 0.8f, 0);
+            SM.SnakeParticle[(int)EquipType.Invincible].transform.position = SM.BodyParts[0].position + new Vector3(0, 0.8f, 0);
         }
     }
     /// <summary>
@@ -61,7 +61,7 @@ public class Invincible : EquipState
         ScriptStaricClass.IsNoneInvincible = true;
         yield return new WaitForSeconds(_Index);
         ScriptStaricClass.IsNoneInvincible = false;
-        SM.SnakeParticle[4].Stop();
-        SM.SnakeParticle[4].gameObject.SetActive(false);
+        SM.SnakeParticle[(int)EquipType.Invincible].Stop();
+        SM.SnakeParticle[(int)EquipType.Invincible].gameObject.SetActive(false);
     }
 }

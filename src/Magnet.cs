@@ -39,8 +39,6 @@ public class Magnet : EquipState
                 Debug.Log("吃到了吸铁石道具"); 
                 GameObject.Find("EquipController").GetComponent<EquipController>().InsTantiateMag();
                 TimeManget = 0;
-                // The particle index comes from the enum value, while EquipExecute uses index 0,
-                // so Magnet must map to 0.
                 SM.SnakeParticle[(int)_EquipType].gameObject.SetActive(true);
                 SM.SnakeParticle[(int)_EquipType].Play();
                 IsManget = true;
@@ -68,14 +66,14 @@ public class Magnet : EquipState
             // particle, flag and magnet collider are cleared.
             if (TimeManget<=10)
             {
-                SM.SnakeParticle[0].transform.position = SM.BodyParts[0].position + new Vector3(0, 0.8f, 0);
+                SM.SnakeParticle[(int)EquipType.Magnet].transform.position = SM.BodyParts[0].position + new Vector3(0, 0.8f, 0);
                 return;
             }
             else
             {
-                SM.SnakeParticle[0].Stop();
+                SM.SnakeParticle[(int)EquipType.Magnet].Stop();
                 TimeManget = 0;
-                SM.SnakeParticle[0].gameObject.SetActive(false);
+                SM.SnakeParticle[(int)EquipType.Magnet].gameObject.SetActive(false);
                 IsManget = false;
                 // Removes the collider object through the static reference set in
                 // ColliderMagnet.Start.

@@ -43,7 +43,7 @@ public class MallBacks : Reference
         // button and text.
         XmlCreate();
         XmlRead();
-        MyDelegate.VideoXmlCount = new MyDelegate.mVideoXmlCount(XmlUpdate);
+        MyDelegate.VideoXmlCount = XmlUpdate;
     }
     /// <summary>
     ///创建 Xml

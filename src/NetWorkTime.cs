@@ -50,7 +50,7 @@ public class NetWorkTime : Reference
         }
         else
         {
-            string Now = www.downloadHandler.text.Split('=')[1].Substring(0, 10).ToString();
+            string Now = www.downloadHandler.text.Split('=')[1].Substring(0, 10);
             startTime = GetTime(Now);
             monthAndDay = startTime.Year.ToString() + startTime.Month.ToString("00") + startTime.Day.ToString("00");
             Debug.Log(monthAndDay);

@@ -31,7 +31,7 @@ public class PropController : Reference
     private bool isPeng;
     private void Start()
     {
-        transform.localScale *= (float)Screen.width / (float)Screen.height / 0.5625f;
+        transform.localScale *= (float)Screen.width / Screen.height / 0.5625f;
         _Equip = GameObject.Find(EQUIPCONTROLLER).GetComponent<EquipController>();
         SM = GameObject.FindGameObjectWithTag(SNAKEMANAGER).GetComponent<SnakeMovement>();
         life = Random.Range(1, SM.BodyParts.Count / 2 + 10 >= 50 ? 50 : SM.BodyParts.Count / 2 + 10);

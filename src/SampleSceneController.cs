@@ -87,7 +87,7 @@ public class SampleSceneController : SceneLoadAsyn
 
         if (PlayerPrefs.GetInt(GOLD) == 0 && PlayerPrefs.GetString("Name") == "")
         {
-            PlayerPrefs.SetInt(GOLD, 200);
+            PlayerPrefs.SetInt(GOLD, Gold);
         }
     }
 
@@ -192,8 +192,6 @@ public class SampleSceneController : SceneLoadAsyn
                     client.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
                     client.Put(new Uri("https://api.example/v1/user"), S, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
                     {
-                        Dictionary<string, string> nameParames = new Dictionary<string, string>();
-                        nameParames.Add("NickName", fristNameOK.text);
                         PlayerPrefs.SetString("Name", fristNameOK.text);
                     });
                 });
@@ -247,8 +245,6 @@ public class SampleSceneController : SceneLoadAsyn
                     client.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
                     client.Put(new Uri("https://api.example/v1/user"), S, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
                     {
-                        Dictionary<string, string> namePara = new Dictionary<string, string>();
-                        namePara.Add("NickName", changeNameOk.text);
                         client.Get(new Uri("https://api.example/v1/user"), HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage responses)
                         {
                             JsonData JsonResult = JsonMapper.ToObject(responses.ReadAsString());

@@ -169,7 +169,7 @@ public class Skin
     /// <returns></returns>
     public int LoadEmPloyID()
     {
-        // Returns the position of the last node whose stored SkinType is 2. Returns 0 when none
+        // Returns the position of the last node whose stored SkinType is InUse. Returns 0 when none
         // matches or the file is missing.
         int id = 0;
         if (File.Exists(filePath))
@@ -189,7 +189,7 @@ public class Skin
                     string name = e.Name;
                     if (name == "SkinType")
                     {
-                        if (2 == int.Parse(e.InnerText))
+                        if ((int)SkinType.InUse == int.Parse(e.InnerText))
                         {
                             id = i;
                         }

@@ -59,21 +59,20 @@ public class SpeedCut : EquipState
     /// </summary>
     public override void EquipExecute()
     {
-        // Particle index 3 here must match the enum value used in EquipEnter.
         if (IsSpeedUp && SM.BodyParts.Count > 0)
         {
             TimeSpeedUp += Time.deltaTime;
             //加减速粒子随着蛇走
             if (TimeSpeedUp <= 8)
             {
-                SM.SnakeParticle[3].transform.position = SM.BodyParts[0].position-new Vector3(0,0.5f,0);
+                SM.SnakeParticle[(int)EquipType.SpeedCut].transform.position = SM.BodyParts[0].position-new Vector3(0,0.5f,0);
                 Ishould = true;
             }
             else
             {
-                SM.SnakeParticle[3].Stop();
+                SM.SnakeParticle[(int)EquipType.SpeedCut].Stop();
                 TimeSpeedUp = 0;
-                SM.SnakeParticle[3].gameObject.SetActive(false);
+                SM.SnakeParticle[(int)EquipType.SpeedCut].gameObject.SetActive(false);
                 IsSpeedUp = false;
                 Ishould = false;
             }

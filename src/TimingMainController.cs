@@ -85,7 +85,7 @@ public class TimingMainController : Reference
         _TimeCount = 121;
         TimeText.text = "";
         // Registers this instance so the resume countdown can stop and restart the clock.
-        MyDelegate.TimingAction = new MyDelegate.mTimingAction(StartTimeCount);
+        MyDelegate.TimingAction = StartTimeCount;
         MyDelegate.TimingAction(true);
 
 
