@@ -13,7 +13,7 @@ public class AdvertisingBrick : Reference
     public Text AdvLifeText;
     private SnakeMovement SM;
     public ParticleSystem mParticle;
-    private bool IsNet;//判断网络
+    private bool IsOffline;//判断网络
 
     /// <summary>
     /// The scale factor is the width/height ratio divided by 0.5625. 1080x1920 gives 1, and
@@ -44,12 +44,12 @@ public class AdvertisingBrick : Reference
         //最后获得网络连接的状态
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            // IsNet is true when the network is unreachable.
-            IsNet = true;
+            // IsOffline is true when the network is unreachable.
+            IsOffline = true;
         }
         else
         {
-            IsNet = false;
+            IsOffline = false;
         }
     }
 
@@ -75,7 +75,7 @@ public class AdvertisingBrick : Reference
             }
             else
             {
-                if (IsNet)
+                if (IsOffline)
                 {
                     //弹出窗口作为网络的提醒
                     Windows("请检查你的网络连接", 0.6f);
@@ -83,20 +83,20 @@ public class AdvertisingBrick : Reference
                     return;
                 }
                 //赋值吃到广告砖的逻辑
-                ScriptStaricClass.SnakeGameType = GameType.Brick;
-                ScriptStaricClass.mVideoType = VideoType.Brick;
+                ScriptStaticClass.SnakeGameType = GameType.Brick;
+                ScriptStaticClass.mVideoType = VideoType.Brick;
 
                 //暂停背景音乐
                 MyDelegate.AudioPause(true);
                 //请求视频广告
-                MyDelegate.AdveerDelegatePlay();
+                MyDelegate.AdvertDelegatePlay();
                 // LoadRewardAd refuses while an ad is held, so the old one is dropped before
                 // requesting the next.
                 if (Application.platform == RuntimePlatform.Android)
                 {
                     //安卓平台重新加载广告
-                    MyDelegate.AdveerDelegateUnload();
-                    MyDelegate.AdveerDelegateLoad();
+                    MyDelegate.AdvertDelegateUnload();
+                    MyDelegate.AdvertDelegateLoad();
                 }
                 Destroy(this.gameObject);
             }

@@ -25,7 +25,7 @@ public class AudioClass : Reference
         MyDelegate.AudioSourcePlay += AudioClassPlay;
 
         // AudioPause is used around brick ads: true before the ad plays, false when it closes.
-        MyDelegate.AudioPause += AudioClassPuase;
+        MyDelegate.AudioPause += AudioClassPause;
 
     }
     /// <summary>
@@ -61,7 +61,7 @@ public class AudioClass : Reference
     /// Pauses rather than stops, and calls Play again to continue. When the toggle is off, it
     /// always stops.
     /// </summary>
-    public void AudioClassPuase(bool IsPause)
+    public void AudioClassPause(bool IsPause)
     {
         switch (PlayerPrefs.GetInt(AudioCon))
         {
@@ -91,6 +91,6 @@ public class AudioClass : Reference
     {
         MyDelegate.AudioSourcePlay -= AudioClassPlay;
 
-        MyDelegate.AudioPause -= AudioClassPuase;
+        MyDelegate.AudioPause -= AudioClassPause;
     }
 }

@@ -3,13 +3,13 @@ using UnityEngine;
 public class AutoDestroyBar : Reference {
 	[Header("Snake Movement")]
 	private SnakeMovement SM; 
-	private int RadMax ;
+	private int RandomValue ;
 
 	void Start () {
 		SM = GameObject.FindWithTag (SNAKEMANAGER).GetComponent<SnakeMovement> (); 
-		// 0 to 100 inclusive; keep chance is 15 in 101 early, then 45 in 101 after Index passes
+		// 0 to 100 inclusive; keep chance is 15 in 101 early, then 45 in 101 after ElapsedTime passes
 		// 20.
-		RadMax = Random.Range(0,101);
+		RandomValue = Random.Range(0,101);
 		//取消x轴超出边界的砖块
 
 		float PositionCamera = Camera.main.orthographicSize * Screen.width/Screen.height; 
@@ -27,11 +27,11 @@ public class AutoDestroyBar : Reference {
 		if (SM.transform.childCount > 0 && transform.position.y - SM.transform.GetChild (0).position.y < -8) {
 			Destroy (this.gameObject);
 		}
-		if (BlocksManager.Index > 20) {
-			if (RadMax >=45) {
+		if (BlocksManager.ElapsedTime > 20) {
+			if (RandomValue >=45) {
 				Destroy (this.gameObject);
 			}
-		} else if (RadMax >=15) {  
+		} else if (RandomValue >=15) {  
 			Destroy (this.gameObject);
 		}
 	}

@@ -28,13 +28,13 @@ public class BackCell : Back
         // Records which background the ad is for, because the count is added later through
         // BGXmlCountID. On Android the ad is unloaded and reloaded after playing.
         MallBacks.BGXmlCountID = ID;
-        ScriptStaricClass.mVideoType = VideoType.VideoCount;
+        ScriptStaticClass.mVideoType = VideoType.VideoCount;
         AudioController.Audio.Pause();
-        MyDelegate.AdveerDelegatePlay();
+        MyDelegate.AdvertDelegatePlay();
         if (Application.platform == RuntimePlatform.Android)
         {
-            MyDelegate.AdveerDelegateUnload();
-            MyDelegate.AdveerDelegateLoad();
+            MyDelegate.AdvertDelegateUnload();
+            MyDelegate.AdvertDelegateLoad();
         }
     }
     public void BackUserMode(BackType backType)

@@ -12,7 +12,7 @@ public class BlocksManager : Reference {
 	private float thisTime=0.0f,randomTime=0.0f;    //thisTime用于减少方块出现是重叠的概率；fetchMinSpawnTime random Value for fetching the Spawning Range
 	[Header("Snake Values for Spawning")]
 	private int minSpawnDist = 10;
-	public static float Index { get; set; }
+	public static float ElapsedTime { get; set; }
 	private Vector2 previousSnakePos;
 
 	public Transform BlockSetPr;
@@ -23,8 +23,8 @@ public class BlocksManager : Reference {
 	public  int netWork=3; 
 	public  int MaxWork=50;
 
-	private float BlarkTime=0;  //保存时间点
-	private bool IsBlark=false;  
+	private float BrickTime=0;  //保存时间点
+	private bool IsBrick=false;  
 	void Awake() {
 		// Spawns starting rows at offsets 6, 8, 10, 12 and 14 above the head.
 		for (int i = 6; i < 16; i++) {
@@ -33,7 +33,7 @@ public class BlocksManager : Reference {
 			}
 		}
 		randomTime = Random.Range (0,maxSpawnTime);    
-		Index = 0;
+		ElapsedTime = 0;
 		thisTime = 0;
 	}
 
@@ -41,7 +41,7 @@ public class BlocksManager : Reference {
 		if (GameObject.FindWithTag ("RestartDown") != null) {
 			return;
 		}
-		if (ScriptStaricClass.SnakeGameType != GameType.Play) {
+		if (ScriptStaticClass.SnakeGameType != GameType.Play) {
 			return;
 		}
 		//Spawn Obstacle Box
@@ -49,9 +49,9 @@ public class BlocksManager : Reference {
 			SpawnBarrier (); 
 		}
 		//Spawn the Actual Stuff 
-		Index += Time.deltaTime;
-		// Index is static and reset in Awake; rows start spawning 3 seconds after it.
-		if (BlocksManager.Index > 3) {
+		ElapsedTime += Time.deltaTime;
+		// ElapsedTime is static and reset in Awake; rows start spawning 3 seconds after it.
+		if (BlocksManager.ElapsedTime > 3) {
 			thisTime += Time.deltaTime;
 			if (thisTime >= randomTime) {
 				SpawnBlock (10);
@@ -132,14 +132,14 @@ public class BlocksManager : Reference {
 			yPositionOffset = offSetEndPos (yPositionOffset);
 		}
 		Vector3 BlockPosition = new Vector3(xPositionOffset1 ,yPositionOffset,0);   
-		Vector3 SSBlcokPosition = new Vector3(xPositionOffset,yPositionOffset,0);  
+		Vector3 SSBlockPosition = new Vector3(xPositionOffset,yPositionOffset,0);  
 		if (SimpleBoxPositions.Count == 0) { //第一次的时候
 				SimpleBoxPositions.Add (BlockPosition);
-				SimpleBoxPositions.Add (SSBlcokPosition);
+				SimpleBoxPositions.Add (SSBlockPosition);
 		} else {//判断当前是否重复
 			for (int i = 0; i < SimpleBoxPositions.Count; i++) {
 				// Both rows are skipped if either position was already used.
-				if (BlockPosition == SimpleBoxPositions [i]||SSBlcokPosition== SimpleBoxPositions [i]) {
+				if (BlockPosition == SimpleBoxPositions [i]||SSBlockPosition== SimpleBoxPositions [i]) {
 					Puts = false;
 				}
 			}
@@ -149,7 +149,7 @@ public class BlocksManager : Reference {
 			
 			//保存.当前新生成的刚购
 		 SimpleBoxPositions.Add (BlockPosition);
-			SimpleBoxPositions.Add (SSBlcokPosition);
+			SimpleBoxPositions.Add (SSBlockPosition);
 		//生成绿色的蛇身
 			GameObject spawnedSS = Instantiate (BlockPrefab, BlockPosition, Quaternion.identity , this.transform);   
 		spawnedSS.name = SIMPLEBOX;
@@ -161,21 +161,21 @@ public class BlocksManager : Reference {
 
 		// With netWork 3 and MaxWork 50, a prop spawns on 3 of 50 values, about 6%.
 		if (Random.Range (0, MaxWork) < netWork) { 
-				Instantiate (prop, SSBlcokPosition, Quaternion.identity , this.transform); 
+				Instantiate (prop, SSBlockPosition, Quaternion.identity , this.transform); 
 			} 
 		//生成食物, 与方块不同列
 		Instantiate (FoodPrefab, new Vector3 (2 * ((RandomColIndex1 + Random.Range (1, 5) + 2) % 5 - 2) * ScrW, yPositionOffset, 0), Quaternion.identity , this.transform);
 		//生成广告砖块
-		if ((int)(Time.time - ScriptStaricClass.GameTime) % 240 ==0) {
-			if (BlarkTime ==0) {
-				Instantiate (AdveBrick, SSBlcokPosition, Quaternion.identity , this.transform);
-				BlarkTime = Time.time;
-				IsBlark = true;
+		if ((int)(Time.time - ScriptStaticClass.GameTime) % 240 ==0) {
+			if (BrickTime ==0) {
+				Instantiate (AdveBrick, SSBlockPosition, Quaternion.identity , this.transform);
+				BrickTime = Time.time;
+				IsBrick = true;
 			}
 		}
-		if (IsBlark&&(Time.time - BlarkTime) >= 1) {
-			IsBlark = false;
-			BlarkTime = 0;
+		if (IsBrick&&(Time.time - BrickTime) >= 1) {
+			IsBrick = false;
+			BrickTime = 0;
 		}
 	}
 }

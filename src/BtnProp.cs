@@ -77,7 +77,7 @@ public class BtnProp : Reference, IPointerEnterHandler,IPointerExitHandler {
 		if (MedalCount >= 10)//最多只能显示10个勋章.点击超过10次后勋章数量还是10.不会计数了.
 		{
 			MedalCount = 10;
-			HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.YouGotTheXMedal,MedalCount);
+			HomeMedalPopUpLogic.RecordProgress(MedalType.YouGotTheXMedal,MedalCount);
 		}
 	}
 
@@ -111,11 +111,11 @@ public class BtnProp : Reference, IPointerEnterHandler,IPointerExitHandler {
 
 	public void OnPointerEnter(PointerEventData eventData) {
 		// The flag stays true only while the pointer is over the button.
-		ScriptStaricClass.EnevInputBool = true;
-		ScriptStaricClass.TimeEnevProp = 0;
+		ScriptStaticClass.EventInputBool = true;
+		ScriptStaticClass.TimeEventProp = 0;
 	}
 
 	public void OnPointerExit(PointerEventData eventData) {
-		ScriptStaricClass.EnevInputBool = false;
+		ScriptStaticClass.EventInputBool = false;
 	}
 }

@@ -13,7 +13,7 @@ public class DeathContorller : Reference
     private void Start()
     {
         invincible = new Invincible(Sm);
-        MyDelegate.EquipDeathDelegte = Resurgence;
+        MyDelegate.EquipDeathDelegate = Resurgence;
     }
 
     /// <summary>
@@ -21,7 +21,7 @@ public class DeathContorller : Reference
     /// </summary>
     public void Resurgence()
     {
-        if (ScriptStaricClass.SnakeGameType == GameType.Stage)
+        if (ScriptStaticClass.SnakeGameType == GameType.Stage)
         {
             return;
         }
@@ -43,7 +43,7 @@ public class DeathContorller : Reference
             MyDelegate.TimingAction(true);
         }
         SceneManager.UnloadSceneAsync(SCENEGAMEOVER);
-        ScriptStaricClass.SnakeGameType = GameType.Play;
+        ScriptStaticClass.SnakeGameType = GameType.Play;
         while (index < InCnt)
         {
             Sm.AddBodyPart();

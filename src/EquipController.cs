@@ -84,11 +84,11 @@ public class EquipController : Reference
     /// <summary>
     /// 生成吸铁石
     /// </summary>
-    public void InsTantiateMag()
+    public void InstantiateMag()
     {
-        Transform m_Manget = Instantiate(_ColliderMan);
-        m_Manget.SetParent(Camera.main.transform);
-        m_Manget.localPosition = new Vector3(0, 0, 10);
+        Transform m_Magnet = Instantiate(_ColliderMan);
+        m_Magnet.SetParent(Camera.main.transform);
+        m_Magnet.localPosition = new Vector3(0, 0, 10);
     }
 
     /// <summary>
@@ -119,7 +119,7 @@ public class EquipController : Reference
     /// 处理经典道具
     /// </summary>
     /// <param name="_EquipType"></param>
-    public void EquiptiggerColack(EquipType _EquipType)
+    public void EquipTriggerCallback(EquipType _EquipType)
     {
         if (GameObject.FindGameObjectWithTag(SNAKEMANAGER) != null)
         {

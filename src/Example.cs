@@ -21,10 +21,10 @@ public sealed class Example : Reference
     {
         //初始化监听事件
         ViewingTimes.Instance.mono = this;
-        MyDelegate.AdveerDelegateLoad = LoadRewardAd;
-        MyDelegate.AdveerDelegatePlay = ShowRewardAd;
-        MyDelegate.AdveerDelegateUnload = DisposeAds;
-        MyDelegate.AdveerDelegateLoad();
+        MyDelegate.AdvertDelegateLoad = LoadRewardAd;
+        MyDelegate.AdvertDelegatePlay = ShowRewardAd;
+        MyDelegate.AdvertDelegateUnload = DisposeAds;
+        MyDelegate.AdvertDelegateLoad();
     }
 
     /// <summary>
@@ -87,7 +87,7 @@ public sealed class Example : Reference
         {
             // No ad will play, so music is restarted for the main-menu video when the saved toggle
             // is on (2).
-            if (ScriptStaricClass.mVideoType == VideoType.MaininterfaceisVideo && PlayerPrefs.GetInt(AudioCon) == 2)
+            if (ScriptStaticClass.mVideoType == VideoType.MaininterfaceisVideo && PlayerPrefs.GetInt(AudioCon) == 2)
             {
                 AudioController.Audio.Play();
             }
@@ -167,32 +167,32 @@ public sealed class Example : Reference
             // the type is None.
             Debug.Log("广告关闭");
             //复活逻辑
-            if (ScriptStaricClass.mVideoType == VideoType.ResurrectionVideo)
+            if (ScriptStaticClass.mVideoType == VideoType.ResurrectionVideo)
             {
                 //复活
-                MyDelegate.EquipDeathDelegte();
+                MyDelegate.EquipDeathDelegate();
                 PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + 3);
-                ScriptStaricClass.NumberOfResurrection++;
+                ScriptStaticClass.NumberOfResurrection++;
                 // Medal progress is capped at 5. For example, the 7th revive reports 5.
-                int ReviveCount = ScriptStaricClass.NumberOfResurrection >= 5 ? 5 : ScriptStaricClass.NumberOfResurrection;
-                HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.HatTrick, ReviveCount);
-                ScriptStaricClass.mVideoType = VideoType.None;
+                int ReviveCount = ScriptStaticClass.NumberOfResurrection >= 5 ? 5 : ScriptStaticClass.NumberOfResurrection;
+                HomeMedalPopUpLogic.RecordProgress(MedalType.HatTrick, ReviveCount);
+                ScriptStaticClass.mVideoType = VideoType.None;
             }
             //双倍金币逻辑
-            if (ScriptStaricClass.mVideoType == VideoType.DoubieGoldVideo)
+            if (ScriptStaticClass.mVideoType == VideoType.DoubieGoldVideo)
             {
-                Debug.Log(ScriptStaricClass.SCORE + "金币数量");
+                Debug.Log(ScriptStaticClass.SCORE + "金币数量");
                 // Integer division. SCORE 30 gives (15+10)*2 = 50 coins, and SCORE 31 gives the
                 // same 50.
-                PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + (ScriptStaricClass.SCORE / 2 + 10) * 2);
+                PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + (ScriptStaticClass.SCORE / 2 + 10) * 2);
                 PlayerPrefs.SetInt(GoldMove, 1);
                 // The scene change completes on the next frame, so resetting mVideoType below
                 // still takes effect.
                 UnityEngine.SceneManagement.SceneManager.LoadScene(SCENESAMPLESCENE);
-                ScriptStaricClass.mVideoType = VideoType.None;
+                ScriptStaticClass.mVideoType = VideoType.None;
             }
             //点击iswacthes  gonggao 
-            if (ScriptStaricClass.mVideoType == VideoType.MaininterfaceisVideo)
+            if (ScriptStaticClass.mVideoType == VideoType.MaininterfaceisVideo)
             {
                 Debug.Log("看视频+50金币,每日十次");
                 PlayerPrefs.SetInt(WatchVideo, PlayerPrefs.GetInt(WatchVideo) + 1);
@@ -209,30 +209,30 @@ public sealed class Example : Reference
                         MyDelegate.GoldMove();
                         PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + 50);
                     });
-                ScriptStaricClass.mVideoType = VideoType.None;
+                ScriptStaticClass.mVideoType = VideoType.None;
             }
             //点击增加次数
-            if (ScriptStaricClass.mVideoType == VideoType.VideoCount)
+            if (ScriptStaticClass.mVideoType == VideoType.VideoCount)
             {
                 //解锁
                 MyDelegate.VideoXmlCount(MallBacks.BGXmlCountID);//方法会使VideoCount+1;
                 Debug.Log("看视频增加次数,获得背景皮肤");
-                ScriptStaricClass.mVideoType = VideoType.None;
+                ScriptStaticClass.mVideoType = VideoType.None;
             }
-            if (ScriptStaricClass.mVideoType == VideoType.Skin)
+            if (ScriptStaticClass.mVideoType == VideoType.Skin)
             {
                 //增加皮肤的数量，为每次进入游戏会随机生成几率，1/4更换皮肤特性
                 MyDelegate.VideoSkin();
                 //看广告增加皮肤
                 Debug.Log("看视频增加次数,获得人物皮肤");
-                ScriptStaricClass.mVideoType = VideoType.None;
+                ScriptStaticClass.mVideoType = VideoType.None;
             }
             //砸破广告砖
-            if (ScriptStaricClass.mVideoType == VideoType.Brick)
+            if (ScriptStaticClass.mVideoType == VideoType.Brick)
             {
                 Reference.Windows("+50分200金币", 3f);
                 PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + 200);
-                ScriptStaricClass.SCORE += 50;
+                ScriptStaticClass.SCORE += 50;
                 // Needs an object tagged SnakeManager with a SnakeMovement in the current scene.
                 Invincible _invincible = new Invincible(GameObject.FindWithTag(SNAKEMANAGER).GetComponent<SnakeMovement>());
                 //让蛇5秒内无敌
@@ -240,19 +240,19 @@ public sealed class Example : Reference
                 //暂停背景音乐
                 MyDelegate.AudioPause(false);
                 //游戏中开始进入广告砖
-                ScriptStaricClass.VideoFoncesBool = true;
+                ScriptStaticClass.VideoFocusBool = true;
 
                 Debug.Log("游戏中吃到了广告砖块触发的逻辑");
                 //传递当前蛇的游戏模式，播放中
-                ScriptStaricClass.SnakeGameType = GameType.Play;
+                ScriptStaticClass.SnakeGameType = GameType.Play;
                 //传递广告类型为空类型
-                ScriptStaricClass.mVideoType = VideoType.None;
+                ScriptStaticClass.mVideoType = VideoType.None;
             }
             //增加上天的成绩 观看视频广告
             // AbsCount counts every ad close, of any type.
             PlayerPrefs.SetInt(AbsCount, PlayerPrefs.GetInt(AbsCount) + 1);
             //獎牌顺便就
-            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.TheGodOfTheSky, PlayerPrefs.GetInt(AbsCount));
+            HomeMedalPopUpLogic.RecordProgress(MedalType.TheGodOfTheSky, PlayerPrefs.GetInt(AbsCount));
             // Runs on this Example instance, which Start stored in ViewingTimes.Instance.mono.
             ViewingTimes.Instance.mono.StartCoroutine(ViewingTimes.GetAbsTime());
 
@@ -386,7 +386,7 @@ public sealed class Example : Reference
     {
         // Goes through the delegate, which points at this instance's DisposeAds unless another
         // Example has replaced it since.
-        MyDelegate.AdveerDelegateUnload();
+        MyDelegate.AdvertDelegateUnload();
     }
     #endregion
 }

@@ -32,8 +32,8 @@ public class GameController : Reference
     #endregion
     private void Start()
     {
-        ScriptStaricClass.GameTime = Time.time;
-        ScriptStaricClass.SCORE = 0;
+        ScriptStaticClass.GameTime = Time.time;
+        ScriptStaticClass.SCORE = 0;
         Init();
         Guidance();
     }
@@ -42,38 +42,38 @@ public class GameController : Reference
     /// </summary>
     private void Init()
     {
-        if (PlayerPrefs.GetInt(CumualativeScore) >= 10000) { IsScore = false; }
+        if (PlayerPrefs.GetInt(CumulativeScore) >= 10000) { IsScore = false; }
         if (PlayerPrefs.GetInt(StrGoldMax) >= 1000) { GoldMax = false; }
         if (PlayerPrefs.GetInt(StrGoldMin) >= 500) { GoldMin = false; }
     }
     private void Update()
     {
-        MenuScoreText.text = string.Format("分数:{0}", ScriptStaricClass.SCORE);
-        if ((IsScore) && (PlayerPrefs.GetInt(CumualativeScore) + ScriptStaricClass.SCORE >= 10000))
+        MenuScoreText.text = string.Format("分数:{0}", ScriptStaticClass.SCORE);
+        if ((IsScore) && (PlayerPrefs.GetInt(CumulativeScore) + ScriptStaticClass.SCORE >= 10000))
         {
-            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.GodOfLoveMedal,10000);
+            HomeMedalPopUpLogic.RecordProgress(MedalType.GodOfLoveMedal,10000);
             IsScore = false;
         }
-        var GoldIndex = (ScriptStaricClass.SCORE ) /2;
+        var GoldIndex = (ScriptStaticClass.SCORE ) /2;
         if ((GoldIndex >= 500) && (GoldMin))
         {
-            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.KnightOfValor, 500);
+            HomeMedalPopUpLogic.RecordProgress(MedalType.KnightOfValor, 500);
             PlayerPrefs.SetInt(StrGoldMin, 500);
             GoldMin = false;
         }
         if ((GoldIndex >= 1000) && (GoldMax))
         {
-            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.SwiftHorseMedal, 1000);
+            HomeMedalPopUpLogic.RecordProgress(MedalType.SwiftHorseMedal, 1000);
             PlayerPrefs.SetInt(StrGoldMax, 1000);
             GoldMax = false;
         }
-        //EnevInputBool控制防抽搐
-        if (ScriptStaricClass.EnevInputBool)
+        //EventInputBool控制防抽搐
+        if (ScriptStaticClass.EventInputBool)
         {
-            ScriptStaricClass.TimeEnevProp += Time.deltaTime;
-            if (ScriptStaricClass.TimeEnevProp >= 1f)
+            ScriptStaticClass.TimeEventProp += Time.deltaTime;
+            if (ScriptStaticClass.TimeEventProp >= 1f)
             {
-                ScriptStaricClass.EnevInputBool = false;
+                ScriptStaticClass.EventInputBool = false;
             }
         }
     }
@@ -85,14 +85,14 @@ public class GameController : Reference
         {
             Debug.Log("回到前台");
             //不让访问修饰
-            if (ScriptStaricClass.NoBackStageAccess)
+            if (ScriptStaticClass.NoBackStageAccess)
             {
                 return;
             }
             //直接进入页面回调会调用它
-            if (ScriptStaricClass.VideoFoncesBool == true)
+            if (ScriptStaticClass.VideoFocusBool == true)
             {
-                ScriptStaricClass.VideoFoncesBool = false;
+                ScriptStaticClass.VideoFocusBool = false;
                 return;
             }
             if (GameObject.FindWithTag("RestartDown") != null)
@@ -103,13 +103,13 @@ public class GameController : Reference
             {
                 return;
             }
-            if (ScriptStaricClass.SnakeGameType == GameType.Stage)
+            if (ScriptStaticClass.SnakeGameType == GameType.Stage)
             { return; }
-            if (ScriptStaricClass.SnakeGameType == GameType.missguided)
+            if (ScriptStaticClass.SnakeGameType == GameType.missguided)
             { return; }
-            if (ScriptStaricClass.SnakeGameType == GameType.Death)
+            if (ScriptStaticClass.SnakeGameType == GameType.Death)
             { return; }
-            if (ScriptStaricClass.SnakeGameType == GameType.Brick)
+            if (ScriptStaticClass.SnakeGameType == GameType.Brick)
             { return; }
 
             var go = Instantiate(Resources.Load<Transform>("Windows/RestartDown"));
@@ -120,22 +120,22 @@ public class GameController : Reference
         else
         {
             //不让访问修饰
-            if (ScriptStaricClass.NoBackStageAccess)
+            if (ScriptStaticClass.NoBackStageAccess)
             {
                 return;
             }
-            if (ScriptStaricClass.VideoFoncesBool == true)
+            if (ScriptStaticClass.VideoFocusBool == true)
             {
-                ScriptStaricClass.VideoFoncesBool = false;
+                ScriptStaticClass.VideoFocusBool = false;
                 return;
             }
-            if (ScriptStaricClass.SnakeGameType == GameType.Stage)
+            if (ScriptStaticClass.SnakeGameType == GameType.Stage)
             { return; }
-            if (ScriptStaricClass.SnakeGameType == GameType.missguided)
+            if (ScriptStaticClass.SnakeGameType == GameType.missguided)
             { return; }
-            if (ScriptStaricClass.SnakeGameType == GameType.Death)
+            if (ScriptStaticClass.SnakeGameType == GameType.Death)
             { return; }
-            if (ScriptStaricClass.SnakeGameType == GameType.Brick)
+            if (ScriptStaticClass.SnakeGameType == GameType.Brick)
             { return; }
             if (GameObject.FindWithTag("Medal") != null)
             {

@@ -48,8 +48,8 @@ public class GameOverController : Reference
         HandText.transform.localScale = Vector3.zero;
         ClosetheResurrection.GetComponent<Text>().color = new Color(1, 1, 1, 0);
         ClosetheResurrection.interactable = false;
-        ScriptStaricClass.SceneType = SceneTypes.Over;
-        switch (ScriptStaricClass.SnakeGameType)
+        ScriptStaticClass.SceneType = SceneTypes.Over;
+        switch (ScriptStaticClass.SnakeGameType)
         {
             case GameType.Death:
                 StartCoroutine(SnakeOvertor());
@@ -58,14 +58,14 @@ public class GameOverController : Reference
                 StartCoroutine(CloseforGold());
                 break;
         }
-        NowText.text = ScriptStaricClass.SCORE + "";//显示时间
-        PlayerPrefs.SetInt(CumualativeScore, ScriptStaricClass.SCORE + PlayerPrefs.GetInt(CumualativeScore));//累计分数
-        int index = PlayerPrefs.GetInt(CumualativeScore) < 10000 ? PlayerPrefs.GetInt(CumualativeScore) : 10000;
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.GodOfLoveMedal, index);
-        Money.text = "+" + (ScriptStaricClass.SCORE / 2 + 10);
-        if (ScriptStaricClass.SCORE / 2 > 500)
+        NowText.text = ScriptStaticClass.SCORE + "";//显示时间
+        PlayerPrefs.SetInt(CumulativeScore, ScriptStaticClass.SCORE + PlayerPrefs.GetInt(CumulativeScore));//累计分数
+        int index = PlayerPrefs.GetInt(CumulativeScore) < 10000 ? PlayerPrefs.GetInt(CumulativeScore) : 10000;
+        HomeMedalPopUpLogic.RecordProgress(MedalType.GodOfLoveMedal, index);
+        Money.text = "+" + (ScriptStaticClass.SCORE / 2 + 10);
+        if (ScriptStaticClass.SCORE / 2 > 500)
         {
-            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.KnightOfValor);
+            HomeMedalPopUpLogic.RecordProgress(MedalType.KnightOfValor);
         }
         ButtonClickClose();//绑定触发事件
     }
@@ -93,7 +93,7 @@ public class GameOverController : Reference
     /// </summary>
     private IEnumerator CloseforGold()
     {
-        ScriptStaricClass.SnakeGameType = GameType.Over;
+        ScriptStaticClass.SnakeGameType = GameType.Over;
         WatchVideoCometolife.transform.DOPause();
         WatchVideoCometolife.transform.DOScale(Vector3.zero, 0.5f);
         ClosetheResurrection.transform.DOScale(Vector3.zero, 0.5f);
@@ -104,18 +104,18 @@ public class GameOverController : Reference
         yield return new WaitForSeconds(0.5f);
         if (PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN)
         {
-            if (PlayerPrefs.GetInt(CLASSMAINSCORE) < ScriptStaricClass.SCORE)
+            if (PlayerPrefs.GetInt(CLASSMAINSCORE) < ScriptStaticClass.SCORE)
             {
-                PlayerPrefs.SetInt(CLASSMAINSCORE, ScriptStaricClass.SCORE);
+                PlayerPrefs.SetInt(CLASSMAINSCORE, ScriptStaticClass.SCORE);
                 NewScoreAnim();
             }
             MaxScore.text = "最高记录" + PlayerPrefs.GetInt(CLASSMAINSCORE) + "分";
         }
         else if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN)
         {
-            if (PlayerPrefs.GetInt(TIMINGMAINSCORE) < ScriptStaricClass.SCORE)
+            if (PlayerPrefs.GetInt(TIMINGMAINSCORE) < ScriptStaticClass.SCORE)
             {
-                PlayerPrefs.SetInt(TIMINGMAINSCORE, ScriptStaricClass.SCORE);
+                PlayerPrefs.SetInt(TIMINGMAINSCORE, ScriptStaticClass.SCORE);
                 NewScoreAnim();
             }
             MaxScore.text = "最高记录" + PlayerPrefs.GetInt(TIMINGMAINSCORE) + "分";
@@ -133,10 +133,10 @@ public class GameOverController : Reference
             MyDelegate.AudioStart(CLICKBTN);
             ClickOnTheButtonScale(WatchVideoCometolife, () =>
             {
-                MyDelegate.AdveerDelegatePlay();
-                MyDelegate.AdveerDelegateUnload();
-                MyDelegate.AdveerDelegateLoad();
-                ScriptStaricClass.mVideoType = VideoType.ResurrectionVideo;
+                MyDelegate.AdvertDelegatePlay();
+                MyDelegate.AdvertDelegateUnload();
+                MyDelegate.AdvertDelegateLoad();
+                ScriptStaticClass.mVideoType = VideoType.ResurrectionVideo;
             });
         });
         ClosetheResurrection.onClick.AddListener(() =>
@@ -167,8 +167,8 @@ public class GameOverController : Reference
             MyDelegate.AudioStart(CLICKBTN);
             ClickOnTheButtonScale(WatchVideoRective, () =>
             {
-                ScriptStaricClass.mVideoType = VideoType.DoubieGoldVideo;
-                MyDelegate.AdveerDelegatePlay();
+                ScriptStaticClass.mVideoType = VideoType.DoubieGoldVideo;
+                MyDelegate.AdvertDelegatePlay();
             });
         });
     }
@@ -210,7 +210,7 @@ public class GameOverController : Reference
         yield return new WaitForSeconds(0.05f);
         GetGoldConins.transform.DOScale(new Vector3(1, 1, 1), 0.05f);
         gameOverBackgtound.transform.DOLocalMoveY(1500, 0.5f);
-        ScriptStaricClass.GoldConins = ScriptStaricClass.SCORE / 2 + 10;
+        ScriptStaticClass.GoldCoins = ScriptStaticClass.SCORE / 2 + 10;
         PlayerPrefs.SetInt(GoldMove, 1);
         yield return new WaitForSeconds(0.6f);
         SceneManager.LoadScene(SCENESAMPLESCENE);

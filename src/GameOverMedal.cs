@@ -26,15 +26,15 @@ public class GameOverMedal : Reference
         {
             PlayerPrefs.SetInt(SceneCount, PlayerPrefs.GetInt(SceneCount) + 1);
         }
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.NeverStopMedal, PlayerPrefs.GetInt(SceneCount) >= 100 ? 100 : PlayerPrefs.GetInt(SceneCount));
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.CombatVeteranMedal, PlayerPrefs.GetInt(SceneCount) >= 200 ? 200 : PlayerPrefs.GetInt(SceneCount));
+        HomeMedalPopUpLogic.RecordProgress(MedalType.NeverStopMedal, PlayerPrefs.GetInt(SceneCount) >= 100 ? 100 : PlayerPrefs.GetInt(SceneCount));
+        HomeMedalPopUpLogic.RecordProgress(MedalType.CombatVeteranMedal, PlayerPrefs.GetInt(SceneCount) >= 200 ? 200 : PlayerPrefs.GetInt(SceneCount));
         StartCoroutine(GetTime());
     }
 
     private IEnumerator DelayTime()
     {
         yield return new WaitForSeconds(0.5f);
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.FirstExperienceMedal);
+        HomeMedalPopUpLogic.RecordProgress(MedalType.FirstExperienceMedal);
     }
 
     private void OnDestroy()
@@ -85,8 +85,8 @@ public class GameOverMedal : Reference
         }
         yield return new WaitForSeconds(0.5f);
         daydiff = daydiff == 0 ? 1 : daydiff;
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.MedalOfConstancy, daydiff < 50 ? daydiff : 50);
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.TheCrazyForrestMedal, daydiff < 100 ? daydiff : 100);
+        HomeMedalPopUpLogic.RecordProgress(MedalType.MedalOfConstancy, daydiff < 50 ? daydiff : 50);
+        HomeMedalPopUpLogic.RecordProgress(MedalType.TheCrazyForrestMedal, daydiff < 100 ? daydiff : 100);
         Debug.Log(daydiff);
     }
 

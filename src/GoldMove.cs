@@ -53,18 +53,18 @@ public class GoldMove : Reference
         MyDelegate.AudioStart(GOLD);
         for (int i = 0; i < 9; i++)
         {
-            RandoMlyGold(IEoffer);
+            RandomlyGold(IEoffer);
             yield return new WaitForSeconds(0.05f);
         }
         yield return new WaitForSeconds(0.5f);
-        PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + ScriptStaricClass.GoldConins);
-        ScriptStaricClass.GoldConins = 0;
+        PlayerPrefs.SetInt(GOLD, PlayerPrefs.GetInt(GOLD) + ScriptStaticClass.GoldCoins);
+        ScriptStaticClass.GoldCoins = 0;
 
     }
     /// <summary>
     /// 随机生成创建移动后再删除
     /// </summary>
-    private void RandoMlyGold(Vector3 offer)
+    private void RandomlyGold(Vector3 offer)
     {
         float x = UnityEngine.Random.Range(-100, 100);
         float y = UnityEngine.Random.Range(-100, 100);

@@ -44,8 +44,8 @@ public class HandNoviceGuide : MonoBehaviour
         StartCoroutine(IENoviceGuid);
         OneBtn.onClick.AddListener(OnUserOneClickDestroy);
         TwoBtn.onClick.AddListener(OnUserTwoDestroy);
-        ScriptStaricClass.SnakeGameType = GameType.Guide;
-        ScriptStaricClass.NoBackStageAccess = true;
+        ScriptStaticClass.SnakeGameType = GameType.Guide;
+        ScriptStaticClass.NoBackStageAccess = true;
         OneBtn.gameObject.SetActive(true);
         TwoBtn.gameObject.SetActive(false);
     }
@@ -63,8 +63,8 @@ public class HandNoviceGuide : MonoBehaviour
         // The panel slides up first. The flags are reset and the overlay removed 0.5 s later.
         DOTween.Sequence().Append(BGMoveRct.DOAnchorPos3DY(1000, 0.5f)).AppendCallback(() =>
         {
-            ScriptStaricClass.SnakeGameType = GameType.Play;
-            ScriptStaricClass.NoBackStageAccess = false;
+            ScriptStaticClass.SnakeGameType = GameType.Play;
+            ScriptStaticClass.NoBackStageAccess = false;
             Destroy(transform.parent.gameObject);
         });
     }
@@ -93,16 +93,16 @@ public class HandNoviceGuide : MonoBehaviour
         yield return new WaitForSeconds(5f);
         DOTween.Sequence().Append(BGMoveRct.DOAnchorPos3DY(1000, 0.5f)).AppendCallback(() =>
         {
-            ScriptStaricClass.SnakeGameType = GameType.Play;
-            ScriptStaricClass.NoBackStageAccess = false;
+            ScriptStaticClass.SnakeGameType = GameType.Play;
+            ScriptStaticClass.NoBackStageAccess = false;
             Destroy(transform.parent.gameObject);
         });
     }
     void UserDestroy()
     {
         StopCoroutine(IENoviceGuid);
-        ScriptStaricClass.SnakeGameType = GameType.Play;
-        ScriptStaricClass.NoBackStageAccess = false;
+        ScriptStaticClass.SnakeGameType = GameType.Play;
+        ScriptStaticClass.NoBackStageAccess = false;
         Destroy(transform.parent.gameObject);
     }
     /// <summary>

@@ -33,7 +33,7 @@ public class HitBoxBehavior : Reference
             collision.transform.GetComponent<AutoDestroy>().life -= 1;
             collision.transform.GetComponent<AutoDestroy>().UpdateText();
             SM.BodyParts.Remove(SM.BodyParts[0]);
-            if (ScriptStaricClass.IsNoneInvincible)
+            if (ScriptStaticClass.IsInvincible)
             {
                 SM.AddBodyPart();
             }
@@ -57,7 +57,7 @@ public class HitBoxBehavior : Reference
             collision.transform.GetComponent<AutoDestroy>().life -= 1;
             collision.transform.GetComponent<AutoDestroy>().UpdateText();
             SM.BodyParts.Remove(SM.BodyParts[0]);
-            if (ScriptStaricClass.IsNoneInvincible)
+            if (ScriptStaticClass.IsInvincible)
             {
                 SM.AddBodyPart();
             }
@@ -86,7 +86,7 @@ public class HitBoxBehavior : Reference
             collision.transform.GetComponent<PropController>().life--;
             collision.transform.GetComponent<PropController>().UpdateText();
             SM.BodyParts.Remove(SM.BodyParts[0]);
-            if (ScriptStaricClass.IsNoneInvincible)
+            if (ScriptStaticClass.IsInvincible)
             {
                 SM.AddBodyPart();
             }
@@ -110,7 +110,7 @@ public class HitBoxBehavior : Reference
             collision.transform.GetComponent<AdvertisingBrick>().Life--;
             collision.transform.GetComponent<AdvertisingBrick>().UpdateText();
             SM.BodyParts.Remove(SM.BodyParts[0]);
-            if (ScriptStaricClass.IsNoneInvincible)
+            if (ScriptStaticClass.IsInvincible)
             {
                 SM.AddBodyPart();
             }
@@ -127,7 +127,7 @@ public class HitBoxBehavior : Reference
             for (int i = 0; i < collision.transform.GetComponent<FoodBehavior>().foodAmount; i++)
             {
                 SM.AddBodyPart();
-                ScriptStaricClass.SCORE += 1;
+                ScriptStaticClass.SCORE += 1;
             }
             MyDelegate.AudioStart(FOOD);
             Destroy(collision.transform.gameObject);

@@ -24,7 +24,7 @@ public static class HomeMedalPopUpLogic
     /// <summary>
     /// count: 调用者的累计数(已按目标封顶); 不给 count 表示现在就获得
     /// </summary>
-    public static void LoadVideoXmlIndex(MedalType type, int? count = null)
+    public static void RecordProgress(MedalType type, int? count = null)
     {
         int i = (int)type;
         XmlDocument doc = LoadXml();

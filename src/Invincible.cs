@@ -9,7 +9,7 @@ public class Invincible : EquipState
     /// <summary>
     /// 计时器
     /// </summary>
-    private float Index = 5;
+    private float Duration = 5;
     /// <summary>
     /// 构造函数
     /// </summary>
@@ -23,20 +23,20 @@ public class Invincible : EquipState
             Debug.Log("吃到了无敌道具");
             SM.SnakeParticle[(int)EquipType.Invincible].gameObject.SetActive(true);
             SM.SnakeParticle[(int)EquipType.Invincible].Play();
-            // Default duration is Index, 5 seconds.
-            MonoClass.Instance.Mono.StartCoroutine(UintSupertime(Index));
+            // Default duration is 5 seconds.
+            MonoClass.Instance.Mono.StartCoroutine(SuperTime(Duration));
         }
     }
 
     /// <summary>
     /// Same as a pickup but with a caller-chosen duration.
     /// </summary>
-    public void EquipDeath(float Index)
+    public void EquipDeath(float Duration)
     {
         SM.SnakeParticle[(int)EquipType.Invincible].gameObject.SetActive(true);
         SM.SnakeParticle[(int)EquipType.Invincible].Play();
 
-        MonoClass.Instance.Mono.StartCoroutine(UintSupertime(Index));
+        MonoClass.Instance.Mono.StartCoroutine(SuperTime(Duration));
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public class Invincible : EquipState
     public override void EquipExecute()
     {
         // The particle follows the head, 0.8 above it, only while the shared flag is set.
-        if (ScriptStaricClass.IsNoneInvincible && SM.BodyParts.Count > 0)
+        if (ScriptStaticClass.IsInvincible && SM.BodyParts.Count > 0)
         {
             SM.SnakeParticle[(int)EquipType.Invincible].transform.position = SM.BodyParts[0].position + new Vector3(0, 0.8f, 0);
         }
@@ -54,13 +54,13 @@ public class Invincible : EquipState
     /// 吃到无敌道具
     /// </summary>
     /// <returns></returns>
-    IEnumerator UintSupertime(float _Index)
+    IEnumerator SuperTime(float _Duration)
     {
         // Overlapping runs are not merged: the first to finish clears the flag and hides the
         // particle even if a later run is still waiting.
-        ScriptStaricClass.IsNoneInvincible = true;
-        yield return new WaitForSeconds(_Index);
-        ScriptStaricClass.IsNoneInvincible = false;
+        ScriptStaticClass.IsInvincible = true;
+        yield return new WaitForSeconds(_Duration);
+        ScriptStaticClass.IsInvincible = false;
         SM.SnakeParticle[(int)EquipType.Invincible].Stop();
         SM.SnakeParticle[(int)EquipType.Invincible].gameObject.SetActive(false);
     }

@@ -13,7 +13,7 @@ public class ItemRender : DynamicInfinityItem
         base.OnRenderer();
         // mData holds a zero-based row index, so row 0 shows rank 1.
         m_TxtRanking.text = ((int)mData + 1).ToString();
-        Sanking((int)mData);
+        Ranking((int)mData);
 
         // Odd rows get a clear background and even rows white, giving alternating row colours.
         if ((int)mData % 2 != 0)
@@ -22,7 +22,7 @@ public class ItemRender : DynamicInfinityItem
             gameObject.GetComponent<Image>().color = Color.white;
     }
 
-    public void Sanking(int Value)
+    public void Ranking(int Value)
     {
         // With nothing saved, only the name text changes; the score text is left as it was.
         if (PlayerPrefs.GetString(JsonRanking) == "")

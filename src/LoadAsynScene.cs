@@ -29,7 +29,7 @@ public class LoadAsynScene : Reference
 
     void Start()
     {
-        MyDelegate.NextSceneAsunc = LoadSceneValue;
+        MyDelegate.NextSceneAsync = LoadSceneValue;
     }
     void LoadSceneValue()
     {

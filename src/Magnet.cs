@@ -5,12 +5,12 @@ public class Magnet : EquipState
     /// <summary>
     /// 磁铁判定
     /// </summary>
-    private bool IsManget;
+    private bool IsMagnet;
 
     /// <summary>
     /// 磁铁效果计时器
     /// </summary>
-    private float TimeManget;
+    private float TimeMagnet;
 
     /// <summary>
     /// 构造函数
@@ -31,17 +31,17 @@ public class Magnet : EquipState
             var GetCheck = GameObject.FindWithTag("ColliderMagnet");
             if (GetCheck!=null)
             {
-                TimeManget = 0;
+                TimeMagnet = 0;
             }
 
             else
             {
                 Debug.Log("吃到了吸铁石道具"); 
-                GameObject.Find("EquipController").GetComponent<EquipController>().InsTantiateMag();
-                TimeManget = 0;
+                GameObject.Find("EquipController").GetComponent<EquipController>().InstantiateMag();
+                TimeMagnet = 0;
                 SM.SnakeParticle[(int)_EquipType].gameObject.SetActive(true);
                 SM.SnakeParticle[(int)_EquipType].Play();
-                IsManget = true;
+                IsMagnet = true;
             }
 
             
@@ -52,19 +52,19 @@ public class Magnet : EquipState
     /// </summary>
     public override void EquipExecute()
     {
-        if (IsManget && SM.BodyParts.Count > 0)
+        if (IsMagnet && SM.BodyParts.Count > 0)
         {
             // Outside Play the timer pauses and the particle stops following the head.
-            if (ScriptStaricClass.SnakeGameType !=GameType.Play)
+            if (ScriptStaticClass.SnakeGameType !=GameType.Play)
             {
                     return;
             }
-            TimeManget += Time.deltaTime;
+            TimeMagnet += Time.deltaTime;
 
 
             // The effect lasts while accumulated time is at most 10 seconds; after that the
             // particle, flag and magnet collider are cleared.
-            if (TimeManget<=10)
+            if (TimeMagnet<=10)
             {
                 SM.SnakeParticle[(int)EquipType.Magnet].transform.position = SM.BodyParts[0].position + new Vector3(0, 0.8f, 0);
                 return;
@@ -72,9 +72,9 @@ public class Magnet : EquipState
             else
             {
                 SM.SnakeParticle[(int)EquipType.Magnet].Stop();
-                TimeManget = 0;
+                TimeMagnet = 0;
                 SM.SnakeParticle[(int)EquipType.Magnet].gameObject.SetActive(false);
-                IsManget = false;
+                IsMagnet = false;
                 // Removes the collider object through the static reference set in
                 // ColliderMagnet.Start.
                 GameObject.Destroy(ColliderMagnet.ThisGame);

@@ -9,7 +9,7 @@ public class MainInterfaceTaskSystem : Reference
     {
         Init();
 
-        MaxAddGold(ScriptStaricClass.SCORE);  
+        MaxAddGold(ScriptStaticClass.SCORE);  
     }
 
     void Init()
@@ -24,7 +24,7 @@ public class MainInterfaceTaskSystem : Reference
             PlayerPrefs.SetInt(ThirteeninningPerDay, PlayerPrefs.GetInt(ThirteeninningPerDay) + 1);
         }        
         
-        if (Time.time - ScriptStaricClass.GameTime > 10)
+        if (Time.time - ScriptStaticClass.GameTime > 10)
         {
             Debug.Log("任务已生效");
             if (PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN && PlayerPrefs.GetInt(TenGamesofTheDay) == 5)//完成每日十局

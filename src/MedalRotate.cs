@@ -44,9 +44,9 @@ public class MedalRotate : Reference {
         MedalScale.SetActive(false);
         yield return new WaitForSeconds(1);
         MedalScale.SetActive(true);
-        if (ScriptStaricClass.SnakeGameType == GameType.Play) {
-            ScriptStaricClass.SnakeGameType = GameType.Pause;
-            ScriptStaricClass.NoBackStageAccess = true;
+        if (ScriptStaticClass.SnakeGameType == GameType.Play) {
+            ScriptStaticClass.SnakeGameType = GameType.Pause;
+            ScriptStaticClass.NoBackStageAccess = true;
         }
         if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN) {
             MyDelegate.TimingAction(false);
@@ -68,12 +68,12 @@ public class MedalRotate : Reference {
             .AppendCallback(() => {
                 Destroy(gameObject);
                 if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN || PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN) {
-                    if (ScriptStaricClass.SnakeGameType == GameType.Pause) {
+                    if (ScriptStaticClass.SnakeGameType == GameType.Pause) {
                         if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN) {
                             MyDelegate.TimingAction(true);
                         }
-                        ScriptStaricClass.SnakeGameType = GameType.Play;
-                        ScriptStaricClass.NoBackStageAccess = false;
+                        ScriptStaticClass.SnakeGameType = GameType.Play;
+                        ScriptStaticClass.NoBackStageAccess = false;
                         invincible = new Invincible(GameObject.FindWithTag(SNAKEMANAGER).GetComponent<SnakeMovement>());
                         invincible.EquipDeath(10);
                     }

@@ -79,7 +79,7 @@ public class MoneyButton : SceneLoadAsyn
             BtnGoScale(ShareBtn, () => {
                 OnShareBtn();
             });
-            ScriptStaricClass.SamShareGoldMove = false;
+            ScriptStaticClass.SamShareGoldMove = false;
             MyDelegate.AudioStart(CLICKBTN);
         });
         /// <summary>
@@ -136,17 +136,17 @@ public class MoneyButton : SceneLoadAsyn
             if (PlayerPrefs.GetInt(WatchVideo) < 10)
         {
             AudioController.Audio.Pause();           
-            MyDelegate.AdveerDelegatePlay();
-            MyDelegate.AdveerDelegateUnload();
-            MyDelegate.AdveerDelegateLoad();
-            ScriptStaricClass.mVideoType = VideoType.MaininterfaceisVideo;
+            MyDelegate.AdvertDelegatePlay();
+            MyDelegate.AdvertDelegateUnload();
+            MyDelegate.AdvertDelegateLoad();
+            ScriptStaticClass.mVideoType = VideoType.MaininterfaceisVideo;
         }
         else
         {
             AudioController.Audio.Pause();            
-            MyDelegate.AdveerDelegatePlay();
-            MyDelegate.AdveerDelegateUnload();
-            MyDelegate.AdveerDelegateLoad();
+            MyDelegate.AdvertDelegatePlay();
+            MyDelegate.AdvertDelegateUnload();
+            MyDelegate.AdvertDelegateLoad();
         }
     }
 

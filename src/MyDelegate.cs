@@ -1,23 +1,23 @@
 public class MyDelegate
 {
     #region 委托
-    public delegate void EquipTigger(EquipType _EquipType);//经典模式
-    public static EquipTigger EquipDelegate;//经典模式
+    public delegate void EquipTrigger(EquipType _EquipType);//经典模式
+    public static EquipTrigger EquipDelegate;//经典模式
 
     public delegate void EquipExecute();
     public static EquipExecute EquipDelegateExecute;//执行中
 
     public delegate void EquipDeath();
-    public static EquipDeath EquipDeathDelegte;//蛇死亡委托
+    public static EquipDeath EquipDeathDelegate;//蛇死亡委托
 
-    public delegate void AdveeritisertLoad();
-    public static AdveeritisertLoad AdveerDelegateLoad;//广告加载
+    public delegate void AdvertLoad();
+    public static AdvertLoad AdvertDelegateLoad;//广告加载
 
-    public delegate void AdveeritisertPlay();
-    public static AdveeritisertPlay AdveerDelegatePlay;//广告播放
+    public delegate void AdvertPlay();
+    public static AdvertPlay AdvertDelegatePlay;//广告播放
 
-    public delegate void mAdveeritisertUnload();
-    public static mAdveeritisertUnload AdveerDelegateUnload;//广告退出
+    public delegate void mAdvertUnload();
+    public static mAdvertUnload AdvertDelegateUnload;//广告退出
 
     public delegate void mAudio(string Name);
     public static mAudio AudioStart;//播放音效
@@ -31,8 +31,8 @@ public class MyDelegate
     public delegate void mTimingAction(bool _bool);
     public static mTimingAction TimingAction;//计时模式计时事件
 
-    public delegate void SceneAsunc();
-    public static SceneAsunc NextSceneAsunc;
+    public delegate void SceneAsync();
+    public static SceneAsync NextSceneAsync;
 
     public delegate void mGoldMove();
     public static mGoldMove GoldMove;

@@ -78,7 +78,7 @@ public class NetWorkTime : Reference
         else if (PlayerPrefs.GetString(TIMEDAY) != monthAndDay)
         {
             PlayerPrefs.SetString(TIMEDAY, monthAndDay);
-            InitDai();
+            InitDay();
         }
           
     }

@@ -61,7 +61,7 @@ public class PropController : Reference
         propTypeText.text = "" + life;
         GetComponent<Animator>().runtimeAnimatorController = OverCon[PropTypeIndex];
 
-        if (BlocksManager.Index > 15)
+        if (BlocksManager.ElapsedTime > 15)
         { this.gameObject.SetActive(false); }
 
     }
@@ -87,7 +87,7 @@ public class PropController : Reference
             #region 并不是经典模式磅到吸铁石，没有报错只有逻辑警告，情记  --年4月5号
             if (PropTypeIndex == 5)
             { EquipController.DelColliderPos = transform.position; }
-            _Equip.EquiptiggerColack((EquipType)PropTypeIndex);
+            _Equip.EquipTriggerCallback((EquipType)PropTypeIndex);
             #endregion
         }
     }

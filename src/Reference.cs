@@ -58,7 +58,7 @@ public abstract class Reference : BaseClass
     protected const string GoldMove = "GoldMove";//飞金币
     protected const string ITEMCNT = "ItemCnt"; //ItemCnt金币数
     #endregion
-    protected const string CumualativeScore = "CumualativeScore"; //累计爱的托举
+    protected const string CumulativeScore = "CumualativeScore"; //累计爱的托举
     protected const string TIMEDAY = "TimeDay"; //时间天
     protected const string WEEKS = "Weeks"; //周数
     #region 声音开关ON OFF
@@ -85,14 +85,14 @@ public abstract class Reference : BaseClass
     /// 提示窗
     /// </summary>
     /// <param name="_string"></param>
-    public static void Windows(string _string, float Index)
+    public static void Windows(string _string, float Duration)
     {
         var ItemImage = Instantiate(Resources.Load<RectTransform>("Windows/Windows"));
         ItemImage.SetParent(null);
         ItemImage.GetComponentInChildren<RectTransform>().offsetMax = Vector2.zero;
         ItemImage.GetComponentInChildren<RectTransform>().offsetMin = Vector2.zero;
         ItemImage.GetChild(0).GetChild(0).GetComponentInChildren<Text>().text = _string;
-        Destroy(ItemImage.gameObject, Index);
+        Destroy(ItemImage.gameObject, Duration);
         ItemImage.GetComponentInChildren<Button>().onClick.AddListener(()=> { Destroy(ItemImage.gameObject); });
     }
     #endregion
@@ -100,12 +100,12 @@ public abstract class Reference : BaseClass
     /// <summary>
     /// 跳转引导页
     /// </summary>
-    public static void HintQuit(float Index)
+    public static void HintQuit(float Duration)
     {
         var ItemImage = Instantiate(Resources.Load<RectTransform>("Windows/Hint"));
         ItemImage.GetComponentInChildren<RectTransform>().offsetMax = Vector2.zero;
         ItemImage.GetComponentInChildren<RectTransform>().offsetMin = Vector2.zero;
-        Destroy(ItemImage.gameObject, Index);
+        Destroy(ItemImage.gameObject, Duration);
         ItemImage.GetComponentInChildren<Button>().onClick.AddListener(() => { Destroy(ItemImage.gameObject); });
     }
     #endregion
@@ -142,18 +142,18 @@ public abstract class Reference : BaseClass
     }
     #endregion
     #region 超过指定长度省略
-    public static string NameLength(string _Text,int Index)
+    public static string NameLength(string _Text,int MaxLength)
     {
-        if (_Text.Length > Index)
+        if (_Text.Length > MaxLength)
         {
-            _Text = _Text.Substring(0, Index);
+            _Text = _Text.Substring(0, MaxLength);
             _Text += "...";
         }
         return _Text;
     }
     #endregion
     #region 每日情况初始化
-    public void InitDai()
+    public void InitDay()
     {
         #region 每日游戏局数
         //每日联网情况初始化
@@ -195,7 +195,7 @@ public abstract class Reference : BaseClass
     /// <summary>
     /// 定义分享文本
     /// </summary>
-    protected string SnakeRwsultText = "箭头不听话-休闲解压新玩法";
+    protected string SnakeResultText = "箭头不听话-休闲解压新玩法";
     protected string SnakeText = "我邀请你来「箭头不听话」和我一起玩~";
     protected string SnakeTitleUrl = "https://game-server.example/views/share.html";
     protected string SnakeImage = "http://photos.example/share/cover.png";

@@ -12,7 +12,7 @@ public class RestartDown : Reference
     /// </summary>
     private void Start()
     {
-        ScriptStaricClass.SnakeGameType = GameType.Pause;
+        ScriptStaticClass.SnakeGameType = GameType.Pause;
         StartCoroutine(Restart());
 
         if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN)
@@ -32,7 +32,7 @@ public class RestartDown : Reference
             yield return new WaitForSeconds(1);
         }
         transform.GetChild(0).gameObject.SetActive(false);
-        ScriptStaricClass.SnakeGameType = GameType.Play;
+        ScriptStaticClass.SnakeGameType = GameType.Play;
         MyDelegate.AudioPause(false);
 
         if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN)

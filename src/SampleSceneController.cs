@@ -68,13 +68,13 @@ public class SampleSceneController : SceneLoadAsyn
         if (!web.isHttpError && !web.isNetworkError)
         {
             //请求
-            HttpClient mht = new HttpClient();
+            HttpClient client = new HttpClient();
             //提交数据
             Dictionary<string, string> parames = new Dictionary<string, string>();
             parames.Add("NickName", "JT");
-            IHttpContent q = new FormUrlEncodedContent(parames);
+            IHttpContent content = new FormUrlEncodedContent(parames);
             //提交数据
-            mht.Post(new Uri("https://api.example/v1/user"), q, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
+            client.Post(new Uri("https://api.example/v1/user"), content, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
             {
                 JsonData json = JsonMapper.ToObject(response.ReadAsString());
                 // 设置playerpre 
@@ -142,7 +142,7 @@ public class SampleSceneController : SceneLoadAsyn
             else
             {
                 //退出游戏
-                EixtDetection();
+                ExitDetection();
             }
         }
 
@@ -178,9 +178,9 @@ public class SampleSceneController : SceneLoadAsyn
             {
                 HttpClient client = new HttpClient();
                 Dictionary<string, string> parames = new Dictionary<string, string>();
-                IHttpContent q = new FormUrlEncodedContent(parames);
+                IHttpContent content = new FormUrlEncodedContent(parames);
                 //用老的token去获取 并重置 token
-                client.Post(new Uri("https://api.example/v1/user"), q, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage r)
+                client.Post(new Uri("https://api.example/v1/user"), content, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage r)
                 {
                     JsonData json = JsonMapper.ToObject(r.ReadAsString());
                     PlayerPrefs.SetString("Token", (json["res"]["AccessToken"]).ToString());// 重置 token
@@ -188,9 +188,9 @@ public class SampleSceneController : SceneLoadAsyn
                     Dictionary<string, string> para = new Dictionary<string, string>();
                     para.Add("NickName", PlayerPrefs.GetString("Name"));
                     //提交
-                    IHttpContent S = new FormUrlEncodedContent(para);
+                    IHttpContent nameContent = new FormUrlEncodedContent(para);
                     client.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
-                    client.Put(new Uri("https://api.example/v1/user"), S, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
+                    client.Put(new Uri("https://api.example/v1/user"), nameContent, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
                     {
                         PlayerPrefs.SetString("Name", fristNameOK.text);
                     });
@@ -232,18 +232,18 @@ public class SampleSceneController : SceneLoadAsyn
             {
                 HttpClient client = new HttpClient();
                 Dictionary<string, string> parames = new Dictionary<string, string>();
-                IHttpContent q = new FormUrlEncodedContent(parames);
+                IHttpContent content = new FormUrlEncodedContent(parames);
                 //用老的token去获取 并重置 token
-                client.Post(new Uri("https://api.example/v1/user"), q, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage r)
+                client.Post(new Uri("https://api.example/v1/user"), content, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage r)
                 {
                     JsonData json = JsonMapper.ToObject(r.ReadAsString());
                     //更改玩家昵称
                     Dictionary<string, string> para = new Dictionary<string, string>();
                     para.Add("NickName", PlayerPrefs.GetString("Name"));
                     //提交
-                    IHttpContent S = new FormUrlEncodedContent(para);
+                    IHttpContent nameContent = new FormUrlEncodedContent(para);
                     client.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
-                    client.Put(new Uri("https://api.example/v1/user"), S, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
+                    client.Put(new Uri("https://api.example/v1/user"), nameContent, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
                     {
                         client.Get(new Uri("https://api.example/v1/user"), HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage responses)
                         {
@@ -287,9 +287,9 @@ public class SampleSceneController : SceneLoadAsyn
         //进度条 设置为false
         SliderController.SetActive(false);
 
-        ScriptStaricClass.SceneType = SceneTypes.Sample;
-        ScriptStaricClass.mVideoType = VideoType.None;
-        ScriptStaricClass.NumberOfResurrection = 0;
+        ScriptStaticClass.SceneType = SceneTypes.Sample;
+        ScriptStaticClass.mVideoType = VideoType.None;
+        ScriptStaticClass.NumberOfResurrection = 0;
         ClassicModlBtn.onClick.AddListener(() =>
         {
             ClickOnTheButtonScale(ClassicModlBtn, () => { LoadMain(LoadSceneMain.ClassMain); });
@@ -310,7 +310,7 @@ public class SampleSceneController : SceneLoadAsyn
             ClickOnTheButtonScale(share, () =>
             {
                 shareUI.SetActive(true);
-                ScriptStaricClass.SamShareGoldMove = true;
+                ScriptStaticClass.SamShareGoldMove = true;
                 MyDelegate.AudioStart(CLICKBTN);
             });
         });
@@ -350,7 +350,7 @@ public class SampleSceneController : SceneLoadAsyn
             ClickOnTheButtonScale(money, () =>
             {
                 moneyUI.SetActive(true);
-                MyDelegate.AdveerDelegateLoad();
+                MyDelegate.AdvertDelegateLoad();
             });
         });
 
@@ -394,9 +394,9 @@ public class SampleSceneController : SceneLoadAsyn
         });
 
         //游戏释放速度赋值
-        ScriptStaricClass.SnakeGameType = GameType.Pause;
+        ScriptStaticClass.SnakeGameType = GameType.Pause;
         //无敌默认值
-        ScriptStaricClass.IsNoneInvincible = false;
+        ScriptStaticClass.IsInvincible = false;
     }
     //分享
     void ShareMove()
@@ -409,7 +409,7 @@ public class SampleSceneController : SceneLoadAsyn
     }
 
     //退出游戏
-    void EixtDetection()
+    void ExitDetection()
     {
         if (CountDown == 0)
         {

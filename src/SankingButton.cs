@@ -92,16 +92,16 @@ public class SankingButton : Reference
             //存储 排行榜的数据
             PlayerPrefs.SetString(JsonRanking, unityWeb.downloadHandler.text);
             //先跟服务器订正 玩家最好的记录
-            HttpClient BrootMaxScore = new HttpClient();
+            HttpClient client = new HttpClient();
             Dictionary<string, string> parames = new Dictionary<string, string>();
             parames.Add("code", "0");
             parames.Add("res", "");
-            IHttpContent q = new FormUrlEncodedContent(parames);
-            BrootMaxScore.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
+            IHttpContent content = new FormUrlEncodedContent(parames);
+            client.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
             bool Corrected = false;
-            BrootMaxScore.Post(new Uri("https://api.example/v1/score/"), q, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
+            client.Post(new Uri("https://api.example/v1/score/"), content, HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage response)
                 {
-                    BrootMaxScore.Get(new Uri("https://api.example/v1/score/rank"), HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage respond)
+                    client.Get(new Uri("https://api.example/v1/score/rank"), HttpCompletionOption.AllResponseContent, delegate (HttpResponseMessage respond)
                     {
                         string JsonValue = respond.ReadAsString();
 

@@ -24,8 +24,8 @@ public class SceneLoadAsyn : Reference
         }
 
         //SnakeController  游戏释放速度计算
-        ScriptStaricClass.SnakeGameType = GameType.Play;
+        ScriptStaticClass.SnakeGameType = GameType.Play;
 
-        MyDelegate.NextSceneAsunc();
+        MyDelegate.NextSceneAsync();
     }
 }

@@ -43,7 +43,7 @@ public class ShareUIControl : Reference
     {
 
         ShareContent Content = new ShareContent();
-        if (ScriptStaricClass.SceneType == SceneTypes.Sample)
+        if (ScriptStaticClass.SceneType == SceneTypes.Sample)
             Content.SetText(SnakeText + SnakeTitleUrl);
         else
             Content.SetText(SnakeRuleText() + SnakeTitleUrl);
@@ -57,11 +57,11 @@ public class ShareUIControl : Reference
     public void Wechat()
     {
         ShareContent Content = new ShareContent();
-        if (ScriptStaricClass.SceneType == SceneTypes.Sample)
+        if (ScriptStaticClass.SceneType == SceneTypes.Sample)
             Content.SetTitle(SnakeText);
         else
             Content.SetTitle(SnakeRuleText());
-        Content.SetText(SnakeRwsultText);
+        Content.SetText(SnakeResultText);
         Content.SetImageUrl(ImageUrl);
         Content.SetUrl(SnakeTitleUrl);
         Content.SetShareType(4);
@@ -73,11 +73,11 @@ public class ShareUIControl : Reference
     public void WrChatMoments()
     {
         ShareContent Content = new ShareContent();
-        if (ScriptStaricClass.SceneType == SceneTypes.Sample)
+        if (ScriptStaticClass.SceneType == SceneTypes.Sample)
             Content.SetTitle(SnakeText);
         else
             Content.SetTitle(SnakeRuleText());
-        Content.SetText(SnakeRwsultText);
+        Content.SetText(SnakeResultText);
         Content.SetImageUrl(ImageUrl);
         Content.SetUrl(SnakeTitleUrl);
         Content.SetShareType(4);
@@ -89,9 +89,9 @@ public class ShareUIControl : Reference
     public void QQ()
     {
         ShareContent Content = new ShareContent();
-        Content.SetText(SnakeRwsultText);
+        Content.SetText(SnakeResultText);
         Content.SetImageUrl(ImageUrl);
-        if (ScriptStaricClass.SceneType == SceneTypes.Sample)
+        if (ScriptStaticClass.SceneType == SceneTypes.Sample)
             Content.SetTitle(SnakeText);
         else
             Content.SetTitle(SnakeRuleText());
@@ -105,9 +105,9 @@ public class ShareUIControl : Reference
     public void QQZone()
     {
         ShareContent Content = new ShareContent();
-        Content.SetText(SnakeRwsultText);
+        Content.SetText(SnakeResultText);
         Content.SetImageUrl(ImageUrl);
-        if (ScriptStaricClass.SceneType == SceneTypes.Sample)
+        if (ScriptStaticClass.SceneType == SceneTypes.Sample)
             Content.SetTitle(SnakeText);
         else
             Content.SetTitle(SnakeRuleText());
@@ -170,7 +170,7 @@ public class ShareUIControl : Reference
     {
         PlayerPrefs.SetInt(ShareGold, PlayerPrefs.GetInt(ShareGold) + 1);
         PlayerPrefs.SetInt("ShareMedal", PlayerPrefs.GetInt("ShareMedal") + 1);
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.DistinguishedDiplomatMedal,
+        HomeMedalPopUpLogic.RecordProgress(MedalType.DistinguishedDiplomatMedal,
             PlayerPrefs.GetInt("ShareMedal") < 50 ? PlayerPrefs.GetInt("ShareMedal") : 50);
 
         if (PlayerPrefs.GetInt(ShareGold) <= 3)
@@ -181,7 +181,7 @@ public class ShareUIControl : Reference
                 MyDelegate.AudioStart(POPUPWINDOW);
             }).InsertCallback(0.6f, () =>
             {
-                if (ScriptStaricClass.SamShareGoldMove)
+                if (ScriptStaticClass.SamShareGoldMove)
                 {
                     MyDelegate.GoldMove();
                 }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class Skin
 {
     string filePath = "";
-    string SkinHand = "Skin";
+    string SkinRoot = "Skin";
     /// <summary>
     /// Unlock steps per skin, indexed by cell position. Cells 0 to 9 need 1 step and cells 10 to 13
     /// need 3. More than 14 cells throws in XmlCreate.
@@ -30,7 +30,7 @@ public class Skin
         }
     }
 
-    public void XmlCreate(SkinCell[] SkinllXml)
+    public void XmlCreate(SkinCell[] SkinCells)
     {
         // Defaults are written only when no file exists, so an existing file with saved progress
         // is never overwritten.
@@ -38,44 +38,44 @@ public class Skin
         {
             XmlDocument xmldoc = new XmlDocument();
 
-            XmlElement skinroot = xmldoc.CreateElement(SkinHand);
+            XmlElement skinroot = xmldoc.CreateElement(SkinRoot);
 
-            for (int i = 0; i < SkinllXml.Length; i++)
+            for (int i = 0; i < SkinCells.Length; i++)
             {
-                SkinllXml[i].xmlElementID = xmldoc.CreateElement("SkinID");
-                SkinllXml[i].xmlElementCondition = xmldoc.CreateElement("SkinType");
-                SkinllXml[i].xmlElenmentGameCount = xmldoc.CreateElement("SkinGameCount");
-                SkinllXml[i].xmlElenmentTaskCount = xmldoc.CreateElement("SkinTaskCount");
-                SkinllXml[i].xmlElementID.SetAttribute("ID", i.ToString());
+                SkinCells[i].xmlElementID = xmldoc.CreateElement("SkinID");
+                SkinCells[i].xmlElementCondition = xmldoc.CreateElement("SkinType");
+                SkinCells[i].xmlElementGameCount = xmldoc.CreateElement("SkinGameCount");
+                SkinCells[i].xmlElementTaskCount = xmldoc.CreateElement("SkinTaskCount");
+                SkinCells[i].xmlElementID.SetAttribute("ID", i.ToString());
 
                 // Cell 0 starts in use with its one step already done. Every other cell keeps its
                 // current state and starts with no steps.
                 if (i == 0)
                 {
-                    SkinllXml[i].xmlElementCondition.InnerText = ((int)SkinType.InUse).ToString();
-                    SkinllXml[i].xmlElenmentGameCount.InnerText = "1";
+                    SkinCells[i].xmlElementCondition.InnerText = ((int)SkinType.InUse).ToString();
+                    SkinCells[i].xmlElementGameCount.InnerText = "1";
                 }
                 else
                 {
-                    SkinllXml[i].xmlElementCondition.InnerText = ((int)SkinllXml[i].mSkinType).ToString();
-                    SkinllXml[i].xmlElenmentGameCount.InnerText = 0.ToString();
+                    SkinCells[i].xmlElementCondition.InnerText = ((int)SkinCells[i].mSkinType).ToString();
+                    SkinCells[i].xmlElementGameCount.InnerText = 0.ToString();
                 }
-                SkinllXml[i].xmlElenmentTaskCount.InnerText = SkinTaskCount[i].ToString();
+                SkinCells[i].xmlElementTaskCount.InnerText = SkinTaskCount[i].ToString();
                 // SkinType is appended last so that, on read, UpdateSkin runs after GameCount is
                 // loaded and the progress text shows the saved count.
-                SkinllXml[i].xmlElementID.AppendChild(SkinllXml[i].xmlElenmentGameCount);
-                SkinllXml[i].xmlElementID.AppendChild(SkinllXml[i].xmlElenmentTaskCount);
-                SkinllXml[i].xmlElementID.AppendChild(SkinllXml[i].xmlElementCondition);
+                SkinCells[i].xmlElementID.AppendChild(SkinCells[i].xmlElementGameCount);
+                SkinCells[i].xmlElementID.AppendChild(SkinCells[i].xmlElementTaskCount);
+                SkinCells[i].xmlElementID.AppendChild(SkinCells[i].xmlElementCondition);
 
-                skinroot.AppendChild(SkinllXml[i].xmlElementID);
+                skinroot.AppendChild(SkinCells[i].xmlElementID);
             }
 
             xmldoc.AppendChild(skinroot);
             xmldoc.Save(filePath);
-            XmlRead(SkinllXml);
+            XmlRead(SkinCells);
         }
     }
-    public void XmlRead(SkinCell[] SkinllXml)
+    public void XmlRead(SkinCell[] SkinCells)
     {
         if (File.Exists(filePath))
         {
@@ -84,7 +84,7 @@ public class Skin
             xmlDoc.XmlResolver = null;
             xmlDoc.Load(filePath);
 
-            XmlNode rootNode = xmlDoc.SelectSingleNode(SkinHand);
+            XmlNode rootNode = xmlDoc.SelectSingleNode(SkinRoot);
             XmlNodeList SkinList = rootNode.ChildNodes;
             // Nodes map to cells by position, not by the ID attribute. The file must not hold more
             // nodes than there are cells.
@@ -93,7 +93,7 @@ public class Skin
                 XmlElement xed = SkinList[i] as XmlElement;
                 // ID is set before the children are read because UpdateSkin picks its layout from
                 // it.
-                SkinllXml[i].ID = int.Parse(xed.GetAttribute("ID"));
+                SkinCells[i].ID = int.Parse(xed.GetAttribute("ID"));
                 XmlNodeList SkinSonList = xed.ChildNodes;
                 foreach (XmlElement e in SkinSonList)
                 {
@@ -102,19 +102,19 @@ public class Skin
                         case "SkinGameCount"://读取皮肤游戏的次数
                             if (e.InnerText != null)
                             {
-                                SkinllXml[i].GameCount = int.Parse(e.InnerText);
+                                SkinCells[i].GameCount = int.Parse(e.InnerText);
                             }
                             break;
                         case "SkinTaskCount"://读取皮肤游戏的任务
                             if (e.InnerText != null)
                             {
-                                SkinllXml[i].ToskCount = int.Parse(e.InnerText);
+                                SkinCells[i].TaskCount = int.Parse(e.InnerText);
                             }
                             break;
                         case "SkinType"://读取皮肤游戏购买状态
                             if (e.InnerText != null)
                             {
-                                SkinllXml[i].UpdateSkin((SkinType)int.Parse(e.InnerText));
+                                SkinCells[i].UpdateSkin((SkinType)int.Parse(e.InnerText));
                             }
                             break;
                     }
@@ -125,7 +125,7 @@ public class Skin
     /// <summary>
     /// 更新每个皮肤的使用状态
     /// </summary>
-    public void UpdateXml(SkinCell[] SkinllXml)
+    public void UpdateXml(SkinCell[] SkinCells)
     {
         // When no file exists, nothing is saved, so XmlCreate must have run first.
         if (File.Exists(filePath))
@@ -134,7 +134,7 @@ public class Skin
             xmlDoc.XmlResolver = null;
             xmlDoc.Load(filePath);
 
-            XmlNode rootNode = xmlDoc.SelectSingleNode(SkinHand);
+            XmlNode rootNode = xmlDoc.SelectSingleNode(SkinRoot);
             XmlNodeList SkinList = rootNode.ChildNodes;
             for (int i = 0; i < SkinList.Count; i++)
             {
@@ -145,13 +145,13 @@ public class Skin
                     switch (e.Name)
                     {
                         case "SkinGameCount"://读取皮肤游戏的次数
-                            e.InnerText = SkinllXml[i].GameCount.ToString();
+                            e.InnerText = SkinCells[i].GameCount.ToString();
                             break;
                         case "SkinTaskCount"://读取皮肤游戏的任务
-                            e.InnerText = SkinllXml[i].ToskCount.ToString();
+                            e.InnerText = SkinCells[i].TaskCount.ToString();
                             break;
                         case "SkinType"://读取皮肤游戏购买状态
-                            e.InnerText = ((int)SkinllXml[i].mSkinType).ToString();
+                            e.InnerText = ((int)SkinCells[i].mSkinType).ToString();
                             break;
                     }
                 }
@@ -159,15 +159,15 @@ public class Skin
             // Re-reading sends the saved state back through UpdateSkin, so every cell's text
             // matches the file.
             xmlDoc.Save(filePath);
-            XmlRead(SkinllXml);
+            XmlRead(SkinCells);
             Debug.Log("保存");
         }
     }
     /// <summary>
-    /// 存档员ID
+    /// 使用中的皮肤ID
     /// </summary>
     /// <returns></returns>
-    public int LoadEmPloyID()
+    public int LoadInUseID()
     {
         // Returns the position of the last node whose stored SkinType is InUse. Returns 0 when none
         // matches or the file is missing.
@@ -177,7 +177,7 @@ public class Skin
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
             xmlDoc.Load(filePath);
-            XmlNode rootNode = xmlDoc.SelectSingleNode(SkinHand);
+            XmlNode rootNode = xmlDoc.SelectSingleNode(SkinRoot);
             XmlNodeList SkinList = rootNode.ChildNodes;
 
             for (int i = 0; i < SkinList.Count; i++)

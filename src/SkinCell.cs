@@ -5,13 +5,13 @@ using System.Xml;
 public class SkinCell : Reference
 {
     #region 夢
-    public int ToskCount { get; set; }
+    public int TaskCount { get; set; }
     public int GameCount { get; set; }
     public int ID { get; set; }
     public XmlElement xmlElementID;
     public XmlElement xmlElementCondition;
-    public XmlElement xmlElenmentTaskCount;
-    public XmlElement xmlElenmentGameCount;
+    public XmlElement xmlElementTaskCount;
+    public XmlElement xmlElementGameCount;
     public PurchaseSkin PurChaseSkin;
     [Header("皮肤的价格")]
     public int mPrice;
@@ -109,15 +109,15 @@ public class SkinCell : Reference
                     // here.
                     MyDelegate.VideoSkin = VideoSkin;
                     AudioController.Audio.Pause();
-                    MyDelegate.AdveerDelegatePlay();
+                    MyDelegate.AdvertDelegatePlay();
                     // On Android the ad is unloaded and loaded again right after playing, ready
                     // for the next request.
                     if (Application.platform == RuntimePlatform.Android)
                     {
-                        MyDelegate.AdveerDelegateUnload();
-                        MyDelegate.AdveerDelegateLoad();
+                        MyDelegate.AdvertDelegateUnload();
+                        MyDelegate.AdvertDelegateLoad();
                     }
-                    ScriptStaricClass.mVideoType = VideoType.Skin;
+                    ScriptStaticClass.mVideoType = VideoType.Skin;
                 }
                 break;
         }
@@ -131,7 +131,7 @@ public class SkinCell : Reference
         GameCount++;
         // Each call counts one step. For example, a 3-step skin unlocks on the third call, when
         // GameCount 3 >= 3.
-        if (GameCount >= ToskCount)
+        if (GameCount >= TaskCount)
         {
             RectTransform mRect = Instantiate(_RectTransform);
             //设置异画

@@ -29,7 +29,7 @@ public class Skineffect : Reference
                     mCount++;
                 }
             }
-            HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.OpenManMedal, mCount);
+            HomeMedalPopUpLogic.RecordProgress(MedalType.OpenManMedal, mCount);
             // The 0.3 s delay lets the fade animation play before the popup is removed.
             Destroy(this.transform.parent.gameObject, 0.3f);
         });

@@ -14,7 +14,7 @@ public class SnakeHeadSprite : Reference
     {
         Sm = GetComponent<SnakeMovement>();
         Skin skin = new Skin();
-        SnakeIdex = skin.LoadEmPloyID();
+        SnakeIdex = skin.LoadInUseID();
         // Skins 7 and above use an animated hand object instead of a head sprite. GameAnimHand[0]
         // belongs to skin 7.
         if (SnakeIdex >= 7)

@@ -59,7 +59,7 @@ public class SnakeMovement : Reference
             LastHeadPos = BodyParts[0].position;
         }
         UpdateText();
-        if (ScriptStaricClass.SnakeGameType != GameType.Play)
+        if (ScriptStaticClass.SnakeGameType != GameType.Play)
         {
             return;
         }
@@ -68,7 +68,7 @@ public class SnakeMovement : Reference
             // 被撞掉的蛇头会延迟销毁, 全部销毁后才死亡
             if (transform.childCount == 0)
             {
-                ScriptStaricClass.SnakeGameType = GameType.Death;
+                ScriptStaticClass.SnakeGameType = GameType.Death;
                 if (PlayerPrefs.GetString(SCENE) == TIMINGSCENEMAIN)
                 {
                     MyDelegate.TimingAction(false);//复活时再开始计时
@@ -88,7 +88,7 @@ public class SnakeMovement : Reference
         Vector3 pos = head.position + new Vector3(0, speed * Time.deltaTime, 0);
         Camera cam = Camera.main;
         // 手指按下时左右跟随手指, 点道具栏时不动
-        if (cam != null && Input.GetMouseButton(0) && !ScriptStaricClass.EnevInputBool)
+        if (cam != null && Input.GetMouseButton(0) && !ScriptStaticClass.EventInputBool)
         {
             float x = Mathf.Clamp(cam.ScreenToWorldPoint(Input.mousePosition).x, -MaxX, MaxX);
             pos.x = Mathf.Lerp(pos.x, x, SteerLerp * Time.deltaTime);

@@ -5,19 +5,19 @@ using UnityEngine;
 public class SpeedCut : EquipState
 {
     /// <summary>
-    /// 是否加速
+    /// 是否减速
     /// </summary>
-    private bool IsSpeedUp;
+    private bool IsSpeedCut;
 
     /// <summary>
-    /// 加速时间
+    /// 减速时间
     /// </summary>
-    private float TimeSpeedUp;
+    private float TimeSpeedCut;
 
     /// <summary>
     /// 观察变量
     /// </summary>
-    private bool Ishould;
+    private bool IsRunning;
 
     /// <summary>
     /// 构造函数
@@ -32,23 +32,23 @@ public class SpeedCut : EquipState
     {
         if (_EquipType == EquipType.SpeedCut)
         {
-            // Ishould is only set by EquipExecute, so a second pickup before its first frame also
+            // IsRunning is only set by EquipExecute, so a second pickup before its first frame also
             // takes this branch.
-            if (!Ishould)
+            if (!IsRunning)
             {
                 Debug.Log("吃到了减速道具");
                 MonoClass.Instance.Mono.StartCoroutine(AccelerateThePropsCut());
-                TimeSpeedUp = 0;
+                TimeSpeedCut = 0;
                 SM.SnakeParticle[(int)_EquipType].gameObject.SetActive(true);
                 SM.SnakeParticle[(int)_EquipType].Play();
-                IsSpeedUp = true;
+                IsSpeedCut = true;
             }
 
             else
             {
                 // A repeat pickup resets the particle timer and starts another coroutine, so
                 // slowdowns stack: two pickups lower speed by 2.6 until each 8-second wait ends.
-                TimeSpeedUp = 0;
+                TimeSpeedCut = 0;
                 MonoClass.Instance.Mono.StartCoroutine(AccelerateThePropsCut());
             }
         }
@@ -59,22 +59,22 @@ public class SpeedCut : EquipState
     /// </summary>
     public override void EquipExecute()
     {
-        if (IsSpeedUp && SM.BodyParts.Count > 0)
+        if (IsSpeedCut && SM.BodyParts.Count > 0)
         {
-            TimeSpeedUp += Time.deltaTime;
+            TimeSpeedCut += Time.deltaTime;
             //加减速粒子随着蛇走
-            if (TimeSpeedUp <= 8)
+            if (TimeSpeedCut <= 8)
             {
                 SM.SnakeParticle[(int)EquipType.SpeedCut].transform.position = SM.BodyParts[0].position-new Vector3(0,0.5f,0);
-                Ishould = true;
+                IsRunning = true;
             }
             else
             {
                 SM.SnakeParticle[(int)EquipType.SpeedCut].Stop();
-                TimeSpeedUp = 0;
+                TimeSpeedCut = 0;
                 SM.SnakeParticle[(int)EquipType.SpeedCut].gameObject.SetActive(false);
-                IsSpeedUp = false;
-                Ishould = false;
+                IsSpeedCut = false;
+                IsRunning = false;
             }
 
 

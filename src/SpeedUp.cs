@@ -17,7 +17,7 @@ public class SpeedUp : EquipState
     /// <summary>
     /// 观察变量
     /// </summary>
-    private bool Ishould;
+    private bool IsRunning;
 
     /// <summary>
     /// 构造函数
@@ -32,9 +32,9 @@ public class SpeedUp : EquipState
     {
         if (_EquipType == EquipType.SpeedUp)
         {
-            // Ishould turns true after the first EquipExecute frame, marking the boost as already
+            // IsRunning turns true after the first EquipExecute frame, marking the boost as already
             // running.
-            if (!Ishould)
+            if (!IsRunning)
             {
                 Debug.Log("吃到了加速道具");
                 //重置时间
@@ -68,7 +68,7 @@ public class SpeedUp : EquipState
             if (TimeSpeedUp <= 8)
             {
                 SM.SnakeParticle[(int)EquipType.SpeedUp].transform.position = SM.BodyParts[0].position -new Vector3(0,0.5f,0);
-                Ishould = true;
+                IsRunning = true;
             }
             else
             {
@@ -76,7 +76,7 @@ public class SpeedUp : EquipState
                 TimeSpeedUp = 0;
                 SM.SnakeParticle[(int)EquipType.SpeedUp].gameObject.SetActive(false);
                 IsSpeedUp = false;
-                Ishould = false;
+                IsRunning = false;
             }
 
 

@@ -38,7 +38,7 @@ public class TimingMainController : Reference
     /// </summary>
     public GameObject BtnProp;
 
-    public bool IsNone { get;  set;}
+    public bool IsCounting { get;  set;}
 
     public Sprite[] _Sprite;
 
@@ -106,14 +106,14 @@ public class TimingMainController : Reference
     {
         if (_bool)
         {
-            IsNone = true;
+            IsCounting = true;
             // The coroutine is started and stopped by its name string, so renaming the method
             // breaks both calls.
             StartCoroutine("StartEndTimerCount");
         }
         else
         {
-            IsNone = false;
+            IsCounting = false;
             StopCoroutine("StartEndTimerCount");
         }
     }
@@ -123,16 +123,16 @@ public class TimingMainController : Reference
     /// <returns></returns>
     public IEnumerator StartEndTimerCount()
     {
-        while (IsNone)
+        while (IsCounting)
         {
             _TimeCount--;
 
             // At zero the game-over scene is loaded additively on top. The loop exits after this
-            // tick because IsNone is false.
+            // tick because IsCounting is false.
             if (_TimeCount <= 0)
             {
-                IsNone = false;
-                ScriptStaricClass.SnakeGameType = GameType.Stage;
+                IsCounting = false;
+                ScriptStaticClass.SnakeGameType = GameType.Stage;
                 MyDelegate.AudioStart(TIMINGOOD);
                 SceneManager.LoadScene(SCENEGAMEOVER, LoadSceneMode.Additive);
                 yield return null;

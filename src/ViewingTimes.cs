@@ -63,7 +63,7 @@ public class ViewingTimes
         }
         yield return new WaitForSeconds(0.5f);
         daydiff = daydiff == 0 ? 1 : daydiff;
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.SpiritualAdvisorMedal, daydiff < 60 ? daydiff : 60);
+        HomeMedalPopUpLogic.RecordProgress(MedalType.SpiritualAdvisorMedal, daydiff < 60 ? daydiff : 60);
     }
     static DateTime GetMyTime(string timeStamp)
     {

@@ -80,14 +80,14 @@ public class GameJobsTests : GameTest
         var shown = Run("wait 0.5", "show");
         Assert.Contains("BGMoveHintText:", shown);
         Assert.Contains("[OneBtn]", shown);
-        Assert.Equal(GameType.Guide, ScriptStaricClass.SnakeGameType);
+        Assert.Equal(GameType.Guide, ScriptStaticClass.SnakeGameType);
         float y = Head.y;
         Run("wait 2");
         Assert.Equal(y, Head.y);
         Assert.Contains("[TwoBtn]", Run("click OneBtn", "show"));
         shown = Run("click TwoBtn", "wait 1", "show");
         Assert.DoesNotContain("BGMoveHintText:", shown);
-        Assert.Equal(GameType.Play, ScriptStaricClass.SnakeGameType);
+        Assert.Equal(GameType.Play, ScriptStaticClass.SnakeGameType);
         Assert.True(Head.y > y + 1);
         Assert.Equal("True", PlayerPrefs.GetString("GameGuide"));
     }
@@ -101,7 +101,7 @@ public class GameJobsTests : GameTest
         Assert.True(Head.y > y + 1 && Head.x > 1, "head at " + Head);
         int n = Eat();
         var shown = Run("show");
-        Assert.Equal(n, ScriptStaricClass.SCORE);
+        Assert.Equal(n, ScriptStaticClass.SCORE);
         Assert.Contains("snake: " + (5 + n) + " parts", shown);
         Assert.Contains("MenuScoreText: 分数:" + n, shown);
         Block(20);
@@ -113,7 +113,7 @@ public class GameJobsTests : GameTest
         Assert.Contains("scenes: ClassMain, GameOver", shown);
         Assert.Contains("snake: 0 parts", shown);
         Assert.Equal("SimpleBoxLife: " + (15 - n), Line(shown, "SimpleBoxLife"));
-        ScriptStaricClass.SCORE = 500 * 2;
+        ScriptStaticClass.SCORE = 500 * 2;
         Engine.Step();
         Assert.Equal("1", Medal(MedalType.KnightOfValor));
     }
@@ -123,16 +123,16 @@ public class GameJobsTests : GameTest
     {
         Play();
         var equip = GameObject.FindWithTag("EquipController").GetComponent<EquipController>();
-        equip.EquiptiggerColack(EquipType.SpeedUp);
+        equip.EquipTriggerCallback(EquipType.SpeedUp);
         Assert.Contains("_EquipText: 加速", Run("show"));
         Assert.Equal(5, Sm.speed);
-        equip.EquiptiggerColack(EquipType.Invincible);
+        equip.EquipTriggerCallback(EquipType.Invincible);
         Assert.Contains("_EquipText: 无敌", Run("show"));
-        Assert.True(ScriptStaricClass.IsNoneInvincible);
+        Assert.True(ScriptStaticClass.IsInvincible);
         Assert.DoesNotContain("_EquipText", Run("wait 5.2", "show"));
-        Assert.False(ScriptStaricClass.IsNoneInvincible);
+        Assert.False(ScriptStaticClass.IsInvincible);
         Assert.Equal(5, Sm.speed);
-        ScriptStaricClass.IsNoneInvincible = true; // whole until the boost's 8 s are over
+        ScriptStaticClass.IsInvincible = true; // whole until the boost's 8 s are over
         Run("wait 3");
         Assert.Equal(4, Sm.speed);
         // A real pickup: the head breaks a prop block; its (random) type names the caption.
@@ -149,7 +149,7 @@ public class GameJobsTests : GameTest
     {
         PlayerPrefs.SetString("ItemCnt", "0@12@0@0@0@");
         Play();
-        ScriptStaricClass.IsNoneInvincible = true; // no random block ends the game meanwhile
+        ScriptStaticClass.IsInvincible = true; // no random block ends the game meanwhile
         var shown = Run("show");
         Assert.Contains("[BtnProp(Clone)]", shown);
         Assert.Contains("_ItemCnt: 12", shown);
@@ -175,7 +175,7 @@ public class GameJobsTests : GameTest
         WithServer();
         PlayerPrefs.SetString("Token", "tok");
         Play("TimingModlBtn", wait: "wait 0.5");
-        ScriptStaricClass.IsNoneInvincible = true;
+        ScriptStaticClass.IsInvincible = true;
         var shown = Run("show");
         Assert.Contains("scenes: TimingMain", shown);
         Assert.Equal("TimeText: 120 s", Line(shown, "TimeText"));
@@ -183,7 +183,7 @@ public class GameJobsTests : GameTest
         Assert.Equal("TimeText: 117 s", Line(Run("wait 3", "show"), "TimeText"));
         for (int s = 0; s < 300 && !Scenes.Contains("GameOver"); s++)
         {
-            ScriptStaricClass.IsNoneInvincible = true; // keep the snake alive through the random board
+            ScriptStaticClass.IsInvincible = true; // keep the snake alive through the random board
             Run("wait 1");
         }
         Assert.InRange(Time.time - t0, 119, 300);
@@ -195,7 +195,7 @@ public class GameJobsTests : GameTest
         Assert.Contains("scenes: TimingMain, GameOver\n", shown);
         Assert.Equal("TimeText: 0 s", Line(shown, "TimeText"));
         Assert.Equal(1, PlayerPrefs.GetInt("SceneCount"));
-        int score = ScriptStaricClass.SCORE;
+        int score = ScriptStaticClass.SCORE;
         Assert.Equal(score, PlayerPrefs.GetInt("CumualativeScore"));
         Assert.Contains("TimingMainScore: " + score, Run("click GetGoldConins", "wait 3", "show")); // the best sent as Timing
     }
@@ -209,7 +209,7 @@ public class GameJobsTests : GameTest
         Assert.Contains("scenes: TimingMain, GameOver\n", shown);
         Assert.Equal(time, Line(shown, "TimeText"));
         Run("click WatchVideoCometolife", "wait 3", "wait 5"); // the ad, then the countdown on coming back
-        ScriptStaricClass.IsNoneInvincible = true;
+        ScriptStaticClass.IsInvincible = true;
         int t = int.Parse(Line(Run("show"), "TimeText").Split(' ')[1]);
         Assert.Equal("TimeText: " + (t - 4) + " s", Line(Run("wait 4", "show"), "TimeText"));
     }
@@ -221,14 +221,14 @@ public class GameJobsTests : GameTest
         Assert.Contains("music: stopped", Run("focus false", "show"));
         var shown = Run("focus true", "show");
         Assert.Equal("_Count: 5", Line(shown, "_Count"));
-        Assert.Equal(GameType.Pause, ScriptStaricClass.SnakeGameType);
+        Assert.Equal(GameType.Pause, ScriptStaticClass.SnakeGameType);
         float y = Head.y;
         for (int k = 4; k >= 1; k--) Assert.Equal("_Count: " + k, Line(Run("wait 1", "show"), "_Count"));
         Assert.Equal(y, Head.y);
         shown = Run("wait 1", "show");
         Assert.Null(Line(shown, "_Count"));
         Assert.Contains("music: playing", shown);
-        Assert.Equal(GameType.Play, ScriptStaricClass.SnakeGameType);
+        Assert.Equal(GameType.Play, ScriptStaticClass.SnakeGameType);
         Run("wait 0.5");
         Assert.True(Head.y > y + 1);
     }
@@ -248,19 +248,19 @@ public class GameJobsTests : GameTest
         Brick();
         var shown = Run("wait 0.4", "show");
         Assert.Contains("Notice: 请检查你的网络连接", shown);
-        Assert.Equal(0, ScriptStaricClass.SCORE);
-        Assert.Equal(GameType.Play, ScriptStaricClass.SnakeGameType);
+        Assert.Equal(0, ScriptStaticClass.SCORE);
+        Assert.Equal(GameType.Play, ScriptStaticClass.SnakeGameType);
         Run("wait 0.5");
         WithServer(); // the network is back for the next brick
         Brick();
         Run("wait 0.4");
-        Assert.Equal(GameType.Brick, ScriptStaricClass.SnakeGameType);
+        Assert.Equal(GameType.Brick, ScriptStaticClass.SnakeGameType);
         shown = Run("wait 2.5", "show");
         Assert.Contains("Notice: +50分200金币", shown);
-        Assert.Equal(50, ScriptStaricClass.SCORE);
+        Assert.Equal(50, ScriptStaticClass.SCORE);
         Assert.Equal(200, Gold);
-        Assert.True(ScriptStaricClass.IsNoneInvincible);
-        Assert.Equal(GameType.Play, ScriptStaricClass.SnakeGameType);
+        Assert.True(ScriptStaticClass.IsInvincible);
+        Assert.Equal(GameType.Play, ScriptStaticClass.SnakeGameType);
         Assert.Contains("music: playing", shown);
     }
 
@@ -281,15 +281,15 @@ public class GameJobsTests : GameTest
         Assert.Contains("[WatchVideoCometolife]", shown);
         shown = Run("click WatchVideoCometolife", "wait 3", "show");
         Assert.Contains("scenes: ClassMain\n", shown);
-        Assert.True(ScriptStaricClass.IsNoneInvincible);
+        Assert.True(ScriptStaticClass.IsInvincible);
         Run("wait 2");
         Assert.Equal(20, Sm.BodyParts.Count);
-        Assert.Equal(GameType.Play, ScriptStaricClass.SnakeGameType);
+        Assert.Equal(GameType.Play, ScriptStaticClass.SnakeGameType);
         float y = Head.y;
         Run("wait 0.5");
         Assert.True(Head.y > y + 1);
         Assert.Equal(3, Gold);
-        ScriptStaricClass.IsNoneInvincible = false;
+        ScriptStaticClass.IsInvincible = false;
         int n = Eat();
         Assert.Contains("[ClosetheResurrection]", Die(30));
         shown = Run("click ClosetheResurrection", "wait 1.6", "show");

@@ -132,7 +132,7 @@ public class MenuJobsTests : GameTest
         Run("click ClassicModlBtn", "wait 1");
         for (int i = 0; i < 120 && !Run("show").Contains("scenes: ClassMain, GameOver"); i++) Run("wait 1");
         Assert.Contains("scenes: ClassMain, GameOver", Run("wait 10", "click ClosetheResurrection", "wait 2", "show"));
-        int score = ScriptStaricClass.SCORE;
+        int score = ScriptStaticClass.SCORE;
         var shown = Run("click GetGoldConins", "wait 3", "show");
         Assert.Contains("scenes: SampleScene" + Environment.NewLine, shown);
         Assert.Contains("任务已生效", shown);
@@ -148,7 +148,7 @@ public class MenuJobsTests : GameTest
         PlayerPrefs.SetString("Scene", "TimingMain");
         PlayerPrefs.SetInt("TenGamesofTheDay", 10);
         PlayerPrefs.SetInt("ThirteeninningPerDay", 5);
-        ScriptStaricClass.GameTime = -60; // the game lasted a minute
+        ScriptStaticClass.GameTime = -60; // the game lasted a minute
         Boot();
         Run("wait 2");
         Assert.Equal(6, PlayerPrefs.GetInt("ThirteeninningPerDay"));
@@ -191,12 +191,12 @@ public class MenuJobsTests : GameTest
         Assert.Contains("[SkinEffectBtn]", shown);
         Assert.Contains("Notice: 金币不足", Run("click SkinEffectBtn", "wait 0.5", "click Btnskin2", "show"));
         Assert.Contains("BtnText0: 使用中", Run("wait 1", "click Btnskin0", "show"));
-        Assert.Equal(0, new Skin().LoadEmPloyID());
+        Assert.Equal(0, new Skin().LoadInUseID());
         Assert.Contains("RightText10: 1/3", Run("click Btnskin10", "wait 2.5", "show"));
         shown = Run("click Btnskin10", "wait 2.5", "click Btnskin10", "wait 2.5", "show");
         Assert.Contains("BtnText10: 使用中", shown);
         Assert.Contains("BtnText0: 使用" + Environment.NewLine, shown);
-        Assert.Equal(10, new Skin().LoadEmPloyID());
+        Assert.Equal(10, new Skin().LoadInUseID());
         PlayerPrefs.SetString("GameGuide", "True");
         Run("click SkinEffectBtn", "wait 0.5", "click ReturnMain", "click ClassicModlBtn", "wait 1.5");
         Assert.NotNull(GameObject.Find("GameAnimHand10(Clone)"));

@@ -30,17 +30,17 @@ public class SkinTests : GameTest
     [Fact]
     public void XmlCreateWritesDefaultsWithCellZeroInUse()
     {
-        Assert.Equal(0, new Skin().LoadEmPloyID());
+        Assert.Equal(0, new Skin().LoadInUseID());
         var cells = Cells();
         new Skin().XmlCreate(cells);
         Assert.True(File.Exists(Path.Combine(DataDir, "Skin.xml")));
         Assert.Equal(SkinType.InUse, cells[0].mSkinType);
         Assert.Equal("使用中", cells[0].BtnText.text);
         Assert.Equal(SkinType.DidnotHave, cells[3].mSkinType);
-        Assert.Equal(1, cells[3].ToskCount);
-        Assert.Equal(3, cells[12].ToskCount);
+        Assert.Equal(1, cells[3].TaskCount);
+        Assert.Equal(3, cells[12].TaskCount);
         Assert.Equal("0/3", cells[12].RightText.text);
-        Assert.Equal(0, new Skin().LoadEmPloyID());
+        Assert.Equal(0, new Skin().LoadInUseID());
     }
 
     [Fact]
@@ -52,7 +52,7 @@ public class SkinTests : GameTest
         cells[4].UpdateSkin(SkinType.InUse);
         cells[11].GameCount = 2;
         new Skin().UpdateXml(cells);
-        Assert.Equal(4, new Skin().LoadEmPloyID());
+        Assert.Equal(4, new Skin().LoadInUseID());
 
         var again = Cells();
         new Skin().XmlCreate(again); // the file exists: no defaults over the saved state
@@ -60,7 +60,7 @@ public class SkinTests : GameTest
         Assert.Equal(SkinType.GotYou, again[0].mSkinType);
         Assert.Equal(SkinType.InUse, again[4].mSkinType);
         Assert.Equal(2, again[11].GameCount);
-        Assert.Equal(3, again[11].ToskCount);
+        Assert.Equal(3, again[11].TaskCount);
         Assert.Equal("2/3", again[11].RightText.text);
     }
 }
@@ -169,21 +169,21 @@ public class MedalTests : GameTest
     {
         MenuPanels.RegisterAssets();
         int hat = (int)MedalType.HatTrick; // target 5
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.HatTrick, 3);
+        HomeMedalPopUpLogic.RecordProgress(MedalType.HatTrick, 3);
         Assert.Null(GameObject.FindWithTag("Medal"));
         Assert.Equal("帽子戏法\n3/5", HomeMedalPopUpLogic.MedalStates()[hat]);
 
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.HatTrick, 5);
+        HomeMedalPopUpLogic.RecordProgress(MedalType.HatTrick, 5);
         var popup = GameObject.FindWithTag("Medal");
         Assert.NotNull(popup);
         Assert.Equal("帽子戏法", popup.GetComponent<MedalRotate>().Name);
         Assert.Equal("帽子戏法\n已获得", HomeMedalPopUpLogic.MedalStates()[hat]);
         Object.DestroyImmediate(popup);
 
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.HatTrick, 5);
+        HomeMedalPopUpLogic.RecordProgress(MedalType.HatTrick, 5);
         Assert.Null(GameObject.FindWithTag("Medal"));
 
-        HomeMedalPopUpLogic.LoadVideoXmlIndex(MedalType.OpenManMedal);
+        HomeMedalPopUpLogic.RecordProgress(MedalType.OpenManMedal);
         Assert.NotNull(GameObject.FindWithTag("Medal"));
         Assert.EndsWith("已获得", HomeMedalPopUpLogic.MedalStates()[(int)MedalType.OpenManMedal]);
     }

@@ -3,12 +3,12 @@ using UnityEngine;
 /// <summary>
 /// Game state shared across scenes through static properties. It lives as long as the process.
 /// </summary>
-public static class ScriptStaricClass
+public static class ScriptStaticClass
 {
     /// <summary>
     /// 是否可以碰撞
     /// </summary>
-    public static bool IsNoneInvincible { get; set; }
+    public static bool IsInvincible { get; set; }
 
     /// <summary>
     /// 游戏时间
@@ -33,16 +33,16 @@ public static class ScriptStaricClass
     /// <summary>
     /// 金币
     /// </summary>
-    public static int GoldConins { get; set; }
+    public static int GoldCoins { get; set; }
     /// <summary>
-    /// 能量
+    /// 手指按在道具按钮上, 蛇不跟随手指
     /// </summary>
-    public static bool EnevInputBool { get; set; }
+    public static bool EventInputBool { get; set; }
     public static VideoType mVideoType { get; set; }
     /// <summary>
     /// 是否免广
     /// </summary>
-    public static bool VideoFoncesBool { get; set; }
+    public static bool VideoFocusBool { get; set; }
 
     /// <summary>
     /// 游戏开始3秒，不允许返回后台
@@ -56,5 +56,5 @@ public static class ScriptStaricClass
     /// <summary>
     /// 道具使用时间
     /// </summary>
-    public static float TimeEnevProp { get; set; }
+    public static float TimeEventProp { get; set; }
 }
