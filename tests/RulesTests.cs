@@ -1,4 +1,4 @@
-// The rules the jobs rest on, through the game's own classes on the engine stand-in (objects built in code).
+// The rules the game rests on, through the game's own classes on the engine stand-in (objects built in code).
 using System;
 using System.Collections.Generic;
 using System.IO;

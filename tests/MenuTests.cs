@@ -1,4 +1,4 @@
-// The main-menu jobs (JOBS.md 1-5, 15-25), each started from the running Player and checked through `show`, the output,
+// The main menu, each feature started from the running Player and checked through `show`, the output,
 // PlayerPrefs and the files under GAME_DATA.
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class MenuJobsTests : GameTest
+public class MenuTests : GameTest
 {
     static readonly HttpClient Http = new HttpClient();
 
@@ -40,7 +40,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job1_LaunchPageFadesIntoTheMenu()
+    public void LaunchPageFadesIntoTheMenu()
     {
         Boot();
         Assert.Contains("scenes: TheLaunchPage, SampleScene", Run("wait 0.5", "show"));
@@ -53,7 +53,7 @@ public class MenuJobsTests : GameTest
     [Theory]
     [InlineData(true)]
     [InlineData(false)] // offline at launch, online at OK: the name is registered under the token the OK gets
-    public void Job2_FirstRunAsksTheNameSavesItRegistersItAndGives200Coins(bool onlineAtLaunch)
+    public void FirstRunAsksTheNameSavesItRegistersItAndGives200Coins(bool onlineAtLaunch)
     {
         if (onlineAtLaunch) WithServer();
         Boot();
@@ -69,7 +69,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job3_ChangeNameSavesTheNewNameAndRenamesOnTheServer()
+    public void ChangeNameSavesTheNewNameAndRenamesOnTheServer()
     {
         WithServer();
         Menu();
@@ -83,7 +83,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job4_EscapeClosesThePanelThenHintsThenQuits()
+    public void EscapeClosesThePanelThenHintsThenQuits()
     {
         Menu();
         Assert.Contains("[PropReturnBtn]", Run("click prop", "wait 0.5", "show"));
@@ -97,7 +97,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job5_SoundButtonTurnsMusicOffAndOnRemembersItAndGatesEffects()
+    public void SoundButtonTurnsMusicOffAndOnRemembersItAndGatesEffects()
     {
         Menu();
         var sfx = GameObject.Find("AudioBehavior").GetComponent<AudioSource>();
@@ -123,7 +123,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job15_BackFromTheFifthClassicGameTheDailyTaskAndTheCoinsAreAdded()
+    public void BackFromTheFifthClassicGameTheDailyTaskAndTheCoinsAreAdded()
     {
         PlayerPrefs.SetInt("TenGamesofTheDay", 4);
         PlayerPrefs.SetString("GameGuide", "True");
@@ -142,7 +142,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job15_BackFromATimingGameOnlyTheTimingTaskCanPay()
+    public void BackFromATimingGameOnlyTheTimingTaskCanPay()
     {
         PlayerPrefs.SetString("Name", "Bob");
         PlayerPrefs.SetString("Scene", "TimingMain");
@@ -156,7 +156,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job16_PropShopSellsForCoinsSavesTheCountsAndTheGameShowsThem()
+    public void PropShopSellsForCoinsSavesTheCountsAndTheGameShowsThem()
     {
         // The Player as started: buy, buy again without the coins, close with Escape and quit with Escape twice.
         Console.SetIn(new StringReader(string.Join("\n", "wait 2", "type fristNameOK Bob", "click firstOk", "wait 2",
@@ -178,7 +178,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job17_SkinShopBuysUnlocksByVideoAndDressesTheSnake()
+    public void SkinShopBuysUnlocksByVideoAndDressesTheSnake()
     {
         Menu();
         var shown = Run("click skin", "wait 0.5", "show");
@@ -204,7 +204,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job18_ThreeAdsOwnABackgroundAndGamesShowOnlyOwnedOnes()
+    public void ThreeAdsOwnABackgroundAndGamesShowOnlyOwnedOnes()
     {
         Menu();
         Assert.Contains("BackRightText1: 0/3", Run("click skin", "wait 0.5", "click BtnBack", "show"));
@@ -229,7 +229,7 @@ public class MenuJobsTests : GameTest
     [InlineData("TheDailyTimingBtn", "TimingMain")]
     [InlineData("TenGamesofTheDayBtn", "ClassMain")]
     [InlineData("ThirteeninningPerDayBtn", "TimingMain")]
-    public void Job19_CoinsPanelVideoShareAndDailyTaskButtons(string button, string scene)
+    public void CoinsPanelVideoShareAndDailyTaskButtons(string button, string scene)
     {
         Menu();
         Assert.Contains("MoneyText: 200", Run("click money", "wait 0.5", "show"));
@@ -247,7 +247,7 @@ public class MenuJobsTests : GameTest
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void Job20_LeaderboardListsThePlayersFromTheServerOrSaysOffline(bool online)
+    public void LeaderboardListsThePlayersFromTheServerOrSaysOffline(bool online)
     {
         if (online)
         {
@@ -277,7 +277,7 @@ public class MenuJobsTests : GameTest
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void Job21_BestScoresComeFromTheServer(bool online)
+    public void BestScoresComeFromTheServer(bool online)
     {
         if (online)
         {
@@ -293,7 +293,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job22_MedalsCountProgressPopUpFlipAndPayOnce()
+    public void MedalsCountProgressPopUpFlipAndPayOnce()
     {
         Menu();
         Run("click share", "wait 1", "click WrchatBtn", "wait 2");
@@ -316,7 +316,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job23_EachShareButtonSharesTheInviteAndPaysThreeTimesADay()
+    public void EachShareButtonSharesTheInviteAndPaysThreeTimesADay()
     {
         Menu();
         Assert.Contains("[QQZoneBtn]", Run("click share", "wait 1", "show"));
@@ -332,7 +332,7 @@ public class MenuJobsTests : GameTest
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void Job24_ANewDayResetsTheDailyCounters(bool online)
+    public void ANewDayResetsTheDailyCounters(bool online)
     {
         if (online) WithServer();
         var daily = new[] { "WatchVideo", "ShareGold", "TenGamesofTheDay", "ThirteeninningPerDay" };
@@ -347,7 +347,7 @@ public class MenuJobsTests : GameTest
     }
 
     [Fact]
-    public void Job25_SavesAPictureToTheGallery()
+    public void SavesAPictureToTheGallery()
     {
         Menu();
         string file = Path.Combine(DataDir, "GalleryTest", "Image.png");

@@ -1,4 +1,4 @@
-// The game jobs (JOBS.md 6-14), each played from the running Player: menu, mode button, the game scene and GameOver.
+// The games, each played from the running Player: menu, mode button, the game scene and GameOver.
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class GameJobsTests : GameTest
+public class GamePlayTests : GameTest
 {
     static SnakeMovement Sm => GameObject.FindWithTag("SnakeManager").GetComponent<SnakeMovement>();
     static Vector3 Head => Sm.BodyParts[0].position;
@@ -59,7 +59,7 @@ public class GameJobsTests : GameTest
     static string Line(string output, string name) => output.Split('\n').Select(l => l.TrimEnd('\r')).LastOrDefault(l => l.StartsWith(name + ": "));
 
     [Fact]
-    public void Job6_ModeButtonShowsTheLoadingBarAndOpensTheGame()
+    public void ModeButtonShowsTheLoadingBarAndOpensTheGame()
     {
         PlayerPrefs.SetString("Name", "Bob");
         Boot();
@@ -74,7 +74,7 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void Job7_FirstGameShowsTheGuideAndWaitsUntilItEnds()
+    public void FirstGameShowsTheGuideAndWaitsUntilItEnds()
     {
         Play(guide: true);
         var shown = Run("wait 0.5", "show");
@@ -93,7 +93,7 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void Job8_ClassicSnakeSteersEatsBreaksBlocksAndDies()
+    public void ClassicSnakeSteersEatsBreaksBlocksAndDies()
     {
         Play();
         float y = Head.y;
@@ -119,7 +119,7 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void Job9_PropsGiveTheirEffectWithTheirCaption()
+    public void PropsGiveTheirEffectWithTheirCaption()
     {
         Play();
         var equip = GameObject.FindWithTag("EquipController").GetComponent<EquipController>();
@@ -145,7 +145,7 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void Job10_PropBarButtonUsesAPropSavesTheCountAndTenGiveTheMedal()
+    public void PropBarButtonUsesAPropSavesTheCountAndTenGiveTheMedal()
     {
         PlayerPrefs.SetString("ItemCnt", "0@12@0@0@0@");
         Play();
@@ -170,7 +170,7 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void Job11_TimingClockCountsDownFrom120ThenGameOver()
+    public void TimingClockCountsDownFrom120ThenGameOver()
     {
         WithServer();
         PlayerPrefs.SetString("Token", "tok");
@@ -201,7 +201,7 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void Job11_TimingDeathHoldsTheClockAndTheReviveRestartsItOnce()
+    public void TimingDeathHoldsTheClockAndTheReviveRestartsItOnce()
     {
         Play("TimingModlBtn");
         string time = Line(Die(30), "TimeText");
@@ -215,7 +215,7 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void Job12_LeavingPausesComingBackCountsDownThenPlayResumes()
+    public void LeavingPausesComingBackCountsDownThenPlayResumes()
     {
         Play();
         Assert.Contains("music: stopped", Run("focus false", "show"));
@@ -242,7 +242,7 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void Job13_AdBrickGivesScoreCoinsAndInvincibilityOnlineNoticeOffline()
+    public void AdBrickGivesScoreCoinsAndInvincibilityOnlineNoticeOffline()
     {
         Play();
         Brick();
@@ -273,7 +273,7 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void Job14_ReviveByAdThenCloseAndDoubleTheCoins()
+    public void ReviveByAdThenCloseAndDoubleTheCoins()
     {
         Play();
         var shown = Die(5);
@@ -303,7 +303,7 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void Job14_CloseShowsTheResultCollectAddsTheCoinsAndTheScoreIsSent()
+    public void CloseShowsTheResultCollectAddsTheCoinsAndTheScoreIsSent()
     {
         WithServer();
         PlayerPrefs.SetString("Token", "tok");
