@@ -120,7 +120,7 @@ public class GameOverController : Reference
             }
             MaxScore.text = "最高记录" + PlayerPrefs.GetInt(TIMINGMAINSCORE) + "分";
         }
-        StartCoroutine(InitScore());
+        StartCoroutine(SubmitScore());
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ public class GameOverController : Reference
     /// 成绩提交
     /// </summary>
     /// <returns></returns>
-    private IEnumerator InitScore()
+    private IEnumerator SubmitScore()
     {
         using UnityWebRequest web = UnityWebRequest.Get("https://api.gamescores.example/v1/score");
         yield return web.SendWebRequest();
