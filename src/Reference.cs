@@ -122,14 +122,6 @@ public abstract class Reference : BaseClass
         {
             _Num = (Mathf.Round(_NumGold / 100000) / 10) + "M";
         }
-        else if (_NumGold >= 100000)
-        {
-            _Num = (Mathf.Round(_NumGold / 100) / 10) + "K";
-        }
-        else if (_NumGold >= 10000)
-        {
-            _Num = (Mathf.Round(_NumGold / 100) / 10) + "K";
-        }
         else if (_NumGold >= 1000)
         {
             _Num = (Mathf.Round(_NumGold / 100) / 10) + "K";
