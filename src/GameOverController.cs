@@ -190,10 +190,11 @@ public class GameOverController : Reference
             _Data.Add("Score", PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN ? PlayerPrefs.GetInt(CLASSMAINSCORE).ToString() : PlayerPrefs.GetInt(TIMINGMAINSCORE).ToString());
             _Data.Add("Total", (PlayerPrefs.GetInt(CLASSMAINSCORE) + PlayerPrefs.GetInt(TIMINGMAINSCORE)).ToString());
             IHttpContent content = new FormUrlEncodedContent(_Data);
-            client.Headers.Add("AccessToken", PlayerPrefs.GetString("Token"));
-            client.Headers.Add("Mode", PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN ? "0" : "1");
-            client.Headers.Add("Score", PlayerPrefs.GetString(SCENE) == CLASSSCENEMAIN ? PlayerPrefs.GetInt(CLASSMAINSCORE).ToString() : PlayerPrefs.GetInt(TIMINGMAINSCORE).ToString());
-            client.Headers.Add("Total", (PlayerPrefs.GetInt(CLASSMAINSCORE) + PlayerPrefs.GetInt(TIMINGMAINSCORE)).ToString());
+            //表单的四项也作为请求头发送
+            foreach (KeyValuePair<string, string> field in _Data)
+            {
+                client.Headers.Add(field.Key, field.Value);
+            }
             client.Post(new Uri("https://api.gamescores.example/v1/score"), content, HttpCompletionOption.AllResponseContent, (r) =>
             {
             }, null);
