@@ -91,17 +91,13 @@ public class BlocksManager : Reference {
 			SIMPLES.transform.SetParent(BlockSetPr);
 
 			//判断落下的块是否重叠
-			if (SimpleBoxPositions.Count == 0) { //第一次的时候
-				SimpleBoxPositions.Add (BlockPosition);
-			} else {//判断当前是否重复
-				// A box on an already recorded position is destroyed.
-				for (int i = 0; i < SimpleBoxPositions.Count; i++) {
-					if (BlockPosition == SimpleBoxPositions [i]) {
-						Destroy (SIMPLES);
-					} 
-				}
-				SimpleBoxPositions.Add (BlockPosition);
+			// A box on an already recorded position is destroyed.
+			for (int i = 0; i < SimpleBoxPositions.Count; i++) {
+				if (BlockPosition == SimpleBoxPositions [i]) {
+					Destroy (SIMPLES);
+				} 
 			}
+			SimpleBoxPositions.Add (BlockPosition);
 
 			if (SM.transform.childCount > 0) {
 				previousSnakePos = SM.transform.GetChild (0).position;
@@ -133,17 +129,13 @@ public class BlocksManager : Reference {
 		}
 		Vector3 BlockPosition = new Vector3(xPositionOffset1 ,yPositionOffset,0);   
 		Vector3 SSBlockPosition = new Vector3(xPositionOffset,yPositionOffset,0);  
-		if (SimpleBoxPositions.Count == 0) { //第一次的时候
-				SimpleBoxPositions.Add (BlockPosition);
-				SimpleBoxPositions.Add (SSBlockPosition);
-		} else {//判断当前是否重复
-			for (int i = 0; i < SimpleBoxPositions.Count; i++) {
-				// Both rows are skipped if either position was already used.
-				if (BlockPosition == SimpleBoxPositions [i]||SSBlockPosition== SimpleBoxPositions [i]) {
-					Puts = false;
-				}
+		//判断当前是否重复
+		for (int i = 0; i < SimpleBoxPositions.Count; i++) {
+			// Both rows are skipped if either position was already used.
+			if (BlockPosition == SimpleBoxPositions [i]||SSBlockPosition== SimpleBoxPositions [i]) {
+				Puts = false;
 			}
-		} 
+		}
 
 		if (Puts == true) {
 			
